@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CannonBallIDs : MonoBehaviour
+{
+	public GameObject[] CannonBalls;
+	void Start ()
+	{
+	
+	}
+}
