@@ -6,41 +6,41 @@ namespace UnityEngine
 {
 	public class Component : Object
 	{
-		[NonSerialized] internal GameObject owner;
-		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
-		public Transform transform { get { return owner.transform; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public bool CompareTag(string t) { return owner.tag == t; }
+		[NonSerialized] internal GameObject ownerObject;
+		public GameObject gameObject { get { return ownerObject; } internal set { ownerObject = value; } }
+		public Transform transform { get { return ownerObject.transform; } }
+		public override string name { get { return ownerObject.name; } set { ownerObject.name = value; } }
+		public string tag { get { return ownerObject.tag; } set { ownerObject.tag = value; } }
+		public bool CompareTag(string t) { return ownerObject.tag == t; }
 
-		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return owner.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponent<T>() where T : class { return ownerObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return ownerObject.GetComponent(type); }
+		public Component GetComponent(string type) { return ownerObject.GetComponent(type); }
+		public T[] GetComponents<T>() where T : class { return ownerObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() where T : class { return ownerObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() where T : class { return ownerObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return ownerObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
+		public void SendMessage(string methodName) { ownerObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { ownerObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { ownerObject.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { ownerObject.SendMessage(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { ownerObject.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object value) { ownerObject.BroadcastMessage(methodName, value); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { ownerObject.BroadcastMessage(methodName, value, options); }
 
-		public Renderer renderer { get { return owner.renderer; } }
-		public Rigidbody rigidbody { get { return owner.rigidbody; } }
-		public Rigidbody2D rigidbody2D { get { return owner.rigidbody2D; } }
-		public Collider collider { get { return owner.collider; } }
-		public Collider2D collider2D { get { return owner.collider2D; } }
-		public AudioSource audio { get { return owner.audio; } }
-		public Animation animation { get { return owner.animation; } }
-		public Light light { get { return owner.light; } }
-		public Camera camera { get { return owner.camera; } }
-		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
-		public NetworkView networkView { get { return owner.networkView; } }
+		public Renderer renderer { get { return ownerObject.renderer; } }
+		public Rigidbody rigidbody { get { return ownerObject.rigidbody; } }
+		public Rigidbody2D rigidbody2D { get { return ownerObject.rigidbody2D; } }
+		public Collider collider { get { return ownerObject.collider; } }
+		public Collider2D collider2D { get { return ownerObject.collider2D; } }
+		public AudioSource audio { get { return ownerObject.audio; } }
+		public Animation animation { get { return ownerObject.animation; } }
+		public Light light { get { return ownerObject.light; } }
+		public Camera camera { get { return ownerObject.camera; } }
+		public ParticleSystem particleSystem { get { return ownerObject.particleSystem; } }
+		public ParticleEmitter particleEmitter { get { return ownerObject.particleEmitter; } }
+		public NetworkView networkView { get { return ownerObject.networkView; } }
 	}
 
 	public class Behaviour : Component
@@ -53,10 +53,10 @@ namespace UnityEngine
 			{
 				if (enabledField == value) return;
 				enabledField = value;
-				if (owner != null && owner.activeInHierarchy) Host.Call(this, value ? "OnEnable" : "OnDisable", null, false);
+				if (ownerObject != null && ownerObject.activeInHierarchy) Host.Call(this, value ? "OnEnable" : "OnDisable", null, false);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledField && owner.activeInHierarchy; } }
+		public bool isActiveAndEnabled { get { return enabledField && ownerObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

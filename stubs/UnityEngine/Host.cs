@@ -21,7 +21,6 @@ namespace UnityEngine
 		internal static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<Event> keyEvents = new List<Event>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static bool inFrame;
 
 		/// <summary>Fills a level when it loads: the objects its scene would hold.</summary>
 		public static Action<string> LevelLoader;
@@ -260,7 +259,6 @@ namespace UnityEngine
 		/// <summary>Steps one frame of the given length (a sixtieth of a second by default).</summary>
 		public static void Step(float seconds = 1f / 60f)
 		{
-			inFrame = true;
 			Time.frameCount++;
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
@@ -291,7 +289,6 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			Input.down.Clear(); Input.up.Clear();
 			LoadPendingLevel();
-			inFrame = false;
 		}
 		static List<T> ToList<T>(this IEnumerable<T> e) { return new List<T>(e); }
 

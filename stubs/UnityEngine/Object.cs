@@ -111,7 +111,7 @@ namespace UnityEngine
 			for (Type type = src.GetType(); type != typeof(Component) && type != null; type = type.BaseType)
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
 					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 					bool userType = type.Assembly != typeof(Object).Assembly;
 					if (userType && !serialized) continue;

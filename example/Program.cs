@@ -1,0 +1,29 @@
+// Boots the game as Unity would: the host sets the level list, builds the boot level's objects and runs
+// the game loop for about six seconds. A folder given as the argument stands for ApplicationData and MyDocuments.
+using System;
+using System.IO;
+using UnityEngine;
+
+static class Program
+{
+	static void Main(string[] args)
+	{
+		if (args.Length > 0)
+		{
+			string folder = Path.GetFullPath(args[0]);
+			Directory.CreateDirectory(folder);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+			Environment.SetEnvironmentVariable("HOME", folder);
+		}
+		Host.Levels("Boot", "LanviRexLogo", "MainMenu", "HomeBase", "Battlefield", "Tutorial", "TutorialBattlefield",
+			"Vault", "SlotMachineGame", "BattlefieldMultiplayer", "Oracle");
+		new GameObject("SettingsManager").AddComponent<SaveLoadSettings>();
+		new GameObject("ProfileData").AddComponent<ProfileData>();
+		Host.LevelLoader = level => Debug.Log("Loaded level " + level);
+		Host.Run(6f);
+
+		string saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blasted Fortress");
+		Console.WriteLine("Save folder: " + saves);
+		foreach (string file in Directory.GetFiles(saves)) Console.WriteLine("  " + Path.GetFileName(file));
+	}
+}
