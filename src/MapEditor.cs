@@ -16,7 +16,7 @@ public class MapEditor : MonoBehaviour
 	{
 		LoadingButtons = new GameObject[0];
 		ButtonSpawnY = 4f;
-		MapFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/Blasted Fortress/Builds/";
+		MapFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "/Blasted Fortress/Builds/";
 	}
 	
 	public void RefreshMaps()

@@ -12,10 +12,10 @@ public class MapLoaderButton : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		MapFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/Blasted Fortress/Builds/";
+		MapFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "/Blasted Fortress/Builds/";
 		// The display name is the full path with ".map" and the builds folder prefix removed.
 		MapName = MyMapFile.Replace(".map", string.Empty );
-		MapName = MapName.Replace (System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/Blasted Fortress/Builds/", string.Empty );
+		MapName = MapName.Replace (System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "/Blasted Fortress/Builds/", string.Empty );
 	}
 	
 	public void LoadMap()
@@ -39,7 +39,7 @@ public class MapLoaderButton : MonoBehaviour
 		// OrganizeButton is called right after creation, before Start, so it strips the path
 		// itself.
 		LabelString = MyMapFile;
-		LabelString = LabelString.Replace (System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments) + "/Blasted Fortress/Builds/", string.Empty );
+		LabelString = LabelString.Replace (System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "/Blasted Fortress/Builds/", string.Empty );
 		LabelString = LabelString.Replace ( ".map", string.Empty );
 		this.MyLabel.GetComponent<UILabel>().text = LabelString;
 	}

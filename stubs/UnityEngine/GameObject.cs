@@ -81,9 +81,23 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			Serialized(c);
 			components.Add(c);
 			if (activeInHierarchy) Host.Awaken(c);
 			return c;
+		}
+		// As a script arrives from a scene or prefab: serialized strings, arrays and lists are never null.
+		static void Serialized(Component c)
+		{
+			if (c.GetType().Assembly == typeof(Object).Assembly) return;
+			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			{
+				if (f.GetValue(c) != null || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(c, "");
+				else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+			}
 		}
 		public Component AddComponent(string className) { return AddComponent(Host.FindType(className)); }
 
