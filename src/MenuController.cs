@@ -13,7 +13,7 @@ public class MenuController : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		string MyDocs = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+		string MyDocs = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 		// Whether a saved profile exists decides both the label and, for new players, a Tutorial
 		// start.
 		if (File.Exists (MyDocs + "/Blasted Fortress/Profile.bfp") == true)

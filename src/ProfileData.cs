@@ -303,6 +303,7 @@ public class ProfileData : MonoBehaviour {
 		}
 	}
 	void SpawnPresent(){
+		if (HaveGift==1)Instantiate(Gift);
 	}
 
 	void ShutOffTooltip(){
