@@ -18,7 +18,8 @@ static class Program
 		Host.Levels("Boot", "LanviRexLogo", "MainMenu", "HomeBase", "Battlefield", "Tutorial", "TutorialBattlefield",
 			"Vault", "SlotMachineGame", "BattlefieldMultiplayer", "Oracle");
 		new GameObject("SettingsManager").AddComponent<SaveLoadSettings>();
-		new GameObject("ProfileData").AddComponent<ProfileData>();
+		ProfileData profile = new GameObject("ProfileData").AddComponent<ProfileData>();
+		profile.Gift = Host.Prefab(new GameObject("Gift"));
 		Host.LevelLoader = level => Debug.Log("Loaded level " + level);
 		Host.Run(6f);
 

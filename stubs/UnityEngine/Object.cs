@@ -120,6 +120,7 @@ namespace UnityEngine
 				}
 			if (src is Behaviour) ((Behaviour)dst).enabledField = ((Behaviour)src).enabledField;
 			if (src is Renderer) ((Renderer)dst).ownMaterial = false;
+			if (src is Animation) ((Animation)dst).states = ((Animation)src).states.ConvertAll(st => (AnimationState)CloneValue(st, map));
 		}
 
 		static object MapValue(object v, Dictionary<object, object> map)
