@@ -151,6 +151,7 @@ public class GUIFunctions : MonoBehaviour
 		{
 			if(this.gameObject.GetComponent<InventorySlot>().ObjectHeld != null)
 			{
+				MySelectionArrow = GameObject.Find("SelectionArrow");
 				MySelectionArrow.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + 0.65f, -2.4f);
 			}
 		}
