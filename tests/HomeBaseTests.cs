@@ -31,6 +31,7 @@ public class HomeBaseTests : GameTest
 	{
 		var t = new GameObject("Tooltip");
 		foreach (string n in new[] { "Primary", "Secondary", "Descriptive" }) Child(t, n + "ToolText").AddComponent<UILabel>();
+		Child(t, "TooltipBG");
 	}
 
 	WorkshopClick Workshop()
