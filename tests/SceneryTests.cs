@@ -237,7 +237,8 @@ public class SceneryTests : GameTest
 		debris.gameObject.AddComponent<Rigidbody>();
 		debris.SolverIterations = 2; debris.HasInitialVelocity = true; debris.InitialVelocityMaximum = 3f;
 		CoinFreeze coin = Make<CoinFreeze>("Coin");
-		coin.gameObject.AddComponent<SpriteRenderer>().sortingOrder = 4;
+		GameObject coinObject = coin.gameObject;
+		coinObject.AddComponent<SpriteRenderer>().sortingOrder = 4;
 		coin.gameObject.AddComponent<Rigidbody2D>();
 		coin.gameObject.AddComponent<BoxCollider2D>();
 		CannonballSmokeDie smoke = Make<CannonballSmokeDie>("Smoke");
@@ -266,8 +267,9 @@ public class SceneryTests : GameTest
 		Assert.Null(GameObject.Find("Smoke"));
 		Assert.NotNull(GameObject.Find("SmokeEnd(Clone)"));
 		Host.Run(7f, 0.1f);
-		Assert.Null(coin.gameObject.GetComponent<Rigidbody2D>());
-		Assert.Null(coin.gameObject.GetComponent<BoxCollider2D>());
+		Assert.Null(coinObject.GetComponent<Rigidbody2D>());
+		Assert.Null(coinObject.GetComponent<BoxCollider2D>());
+		Assert.True(coin == null);
 		NoScriptErrors();
 	}
 

@@ -7,8 +7,8 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		[NonSerialized] internal GameObject ownerObject;
-		public GameObject gameObject { get { return ownerObject; } internal set { ownerObject = value; } }
-		public Transform transform { get { return ownerObject.transform; } }
+		public GameObject gameObject { get { Alive(); return ownerObject; } internal set { ownerObject = value; } }
+		public Transform transform { get { Alive(); return ownerObject.transform; } }
 		public override string name { get { return ownerObject.name; } set { ownerObject.name = value; } }
 		public string tag { get { return ownerObject.tag; } set { ownerObject.tag = value; } }
 		public bool CompareTag(string t) { return ownerObject.tag == t; }

@@ -26,7 +26,7 @@ namespace UnityEngine
 			if (register) Host.Register(this);
 		}
 
-		public Transform transform { get { return (Transform)components[0]; } }
+		public Transform transform { get { Alive(); return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } internal set { activeSelfField = value; } }
 		public bool activeInHierarchy

@@ -90,7 +90,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call(c, "OnDisable", null, false);
-			routines.RemoveAll(r => r.owner.gameObject == go);
+			routines.RemoveAll(r => r.owner.ownerObject == go);
 			foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeSelf) Deactivated(t.gameObject);
 		}
 		internal static void DestroyNow(Object obj)
@@ -102,11 +102,11 @@ namespace UnityEngine
 				foreach (Transform t in go.transform.children.ToArray()) DestroyNow(t.gameObject);
 				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call(c, "OnDisable", null, false);
 				foreach (Component c in go.components.ToArray()) { Call(c, "OnDestroy", null, false); c.destroyed = true; }
-				go.destroyed = true;
 				go.transform.AttachTo(null);
+				go.destroyed = true;
 				objects.Remove(go);
-				invokes.RemoveAll(i => i.owner.gameObject == go);
-				routines.RemoveAll(r => r.owner.gameObject == go);
+				invokes.RemoveAll(i => i.owner.ownerObject == go);
+				routines.RemoveAll(r => r.owner.ownerObject == go);
 				return;
 			}
 			var comp = obj as Component;
@@ -115,7 +115,7 @@ namespace UnityEngine
 				if (comp is Transform) return;
 				Call(comp, "OnDestroy", null, false);
 				comp.destroyed = true;
-				comp.gameObject.components.Remove(comp);
+				comp.ownerObject.components.Remove(comp);
 				invokes.RemoveAll(i => i.owner == comp);
 				routines.RemoveAll(r => r.owner == comp);
 				return;
@@ -307,7 +307,7 @@ namespace UnityEngine
 			if (name == null) return;
 			Application.pendingLevel = null;
 			foreach (GameObject go in SceneObjects().ToList())
-				if (go.transform.parent == null && !go.kept) DestroyNow(go);
+				if (!go.destroyed && go.transform.parent == null && !go.kept) DestroyNow(go);
 			Application.loadedLevel = Application.levels.IndexOf(name);
 			Application.loadedLevelName = name;
 			Time.timeSinceLevelLoad = 0f;

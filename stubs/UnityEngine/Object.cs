@@ -23,6 +23,11 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && destroyed); }
 		public override int GetHashCode() { return base.GetHashCode(); }
+		// As in Unity, a destroyed object can still be compared with null but no longer used.
+		internal void Alive()
+		{
+			if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+		}
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public int GetInstanceID() { return base.GetHashCode(); }
 
@@ -153,6 +158,8 @@ namespace UnityEngine
 			return copy;
 		}
 	}
+
+	public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
