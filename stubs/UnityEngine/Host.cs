@@ -376,6 +376,16 @@ namespace UnityEngine
 		public static void DisconnectPeer() { Network.PeerDisconnected(); }
 		/// <summary>An RPC from the other peer to a view of this one.</summary>
 		public static void DeliverRpc(NetworkView view, string method, params object[] args) { view.Receive(method, args); }
+		/// <summary>The other peer's Network.Instantiate arriving here: the copy's views belong to that peer, not this one.</summary>
+		public static GameObject PeerInstantiate(GameObject prefab, Vector3 position, Quaternion rotation, int group)
+		{
+			var go = (GameObject)Object.Instantiate(prefab, position, rotation);
+			foreach (NetworkView v in go.GetComponentsInChildren<NetworkView>(true))
+			{
+				v.group = group; v.mine = false; v.ownerPlayer = new NetworkPlayer { index = Network.isClient ? 0 : 1 }; v.id = new NetworkViewID { id = ++Network.nextView };
+			}
+			return go;
+		}
 		/// <summary>What this peer sent to the other one.</summary>
 		public static List<Network.Message> Outbox { get { return Network.outbox; } }
 	}

@@ -312,7 +312,8 @@ namespace UnityEngine
 				foreach (Collider c in go.GetComponents<Collider>())
 				{
 					float d;
-					if (c.enabled && Query.Ray(c.bounds, origin, dir, distance, out d) && (!found || d < hitInfo.distance))
+					// As in Unity, a 3D ray does not detect a collider it starts inside.
+					if (c.enabled && !c.bounds.Contains(origin) && Query.Ray(c.bounds, origin, dir, distance, out d) && (!found || d < hitInfo.distance))
 					{
 						found = true;
 						hitInfo = new RaycastHit { collider = c, distance = d, point = origin + dir * d, normal = -dir };
