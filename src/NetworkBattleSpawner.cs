@@ -132,7 +132,6 @@ public class NetworkBattleSpawner : MonoBehaviour {
 	[RPC]
 	private void UpdateClientWinnings(int amount){
 		Winnings = amount;
-		DisableBetButtons();
 		
 	}
 	
