@@ -75,7 +75,7 @@ public abstract class FortressTest : GameTest, System.IDisposable
 	// A projectile, away from the bricks' queries.
 	protected static GameObject Ball(string name)
 	{
-		var go = new GameObject(name, typeof(CircleCollider2D));
+		var go = new GameObject(name, typeof(BoxCollider2D));
 		go.transform.position = Vector3.down * 50;
 		return go;
 	}

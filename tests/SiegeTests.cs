@@ -395,7 +395,7 @@ public class SiegeTests : GameTest
 	public void ArcherDiesToAHitFasterThanFiveUnlessOnLayerNine()
 	{
 		Level();
-		var a = Object.Instantiate(agent.Archer); var b = Object.Instantiate(agent.Archer); b.layer = 9;
+		var a = (GameObject)Object.Instantiate(agent.Archer); var b = (GameObject)Object.Instantiate(agent.Archer); b.layer = 9;
 		Host.Step();
 		Hit(a, 5); Hit(b, 9); Host.Step();
 		Assert.True(a != null && b != null);

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public Transform transform { get { Alive(); return ownerObject.transform; } }
 		public override string name { get { return ownerObject.name; } set { ownerObject.name = value; } }
 		public string tag { get { return ownerObject.tag; } set { ownerObject.tag = value; } }
-		public bool CompareTag(string t) { return ownerObject.tag == t; }
 
 		public T GetComponent<T>() where T : class { return ownerObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return ownerObject.GetComponent(type); }
@@ -56,7 +55,6 @@ namespace UnityEngine
 				if (ownerObject != null && ownerObject.activeInHierarchy) Host.Call(this, value ? "OnEnable" : "OnDisable", null, false);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledField && ownerObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -82,7 +80,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { Host.routines.RemoveAll(r => r.owner == this && r.method == methodName); }
 		public void StopCoroutine(IEnumerator routine) { Host.routines.RemoveAll(r => r.owner == this && r.stack.Contains(routine)); }
-		public void StopAllCoroutines() { Host.routines.RemoveAll(r => r.owner == this); }
 	}
 
 	public sealed class Coroutine : YieldInstruction { internal bool done; }

@@ -48,8 +48,6 @@ namespace UnityEngine
 			if (!was && activeInHierarchy) Host.Activated(this);
 			else if (was && !activeInHierarchy) Host.Deactivated(this);
 		}
-		public void SetActiveRecursively(bool value) { SetActive(value); foreach (Transform c in transform.children) c.gameObject.SetActiveRecursively(value); }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{
@@ -74,7 +72,6 @@ namespace UnityEngine
 			foreach (GameObject go in Host.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) list.Add(go);
 			return list.ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -90,9 +87,9 @@ namespace UnityEngine
 		static void Serialized(Component c)
 		{
 			if (c.GetType().Assembly == typeof(Object).Assembly) return;
-			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
 			{
-				if (f.GetValue(c) != null || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+				if (f.GetValue(c) != null || f.IsInitOnly || !f.IsPublic) continue;
 				Type t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(c, "");
 				else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));

@@ -351,8 +351,8 @@ namespace UnityEngine
 		{
 			return new Collision2D
 			{
-				gameObject = other, collider = other.GetComponent<Collider2D>(), rigidbody = other.GetComponent<Rigidbody2D>(), transform = other.transform, relativeVelocity = v,
-				contacts = new[] { new ContactPoint2D { point = point, collider = other.GetComponent<Collider2D>(), otherCollider = self.GetComponent<Collider2D>() } }
+				gameObject = other, collider = other.GetComponent<Collider2D>(), rigidbody = other.GetComponent<Rigidbody2D>(), relativeVelocity = v,
+				contacts = new[] { new ContactPoint2D { point = point } }
 			};
 		}
 		/// <summary>Raises a 3D collision with the impulse it carried; each side is told of the other.</summary>
@@ -364,13 +364,7 @@ namespace UnityEngine
 		}
 		static Collision Contact(GameObject other, GameObject self, Vector3 impulse)
 		{
-			Rigidbody rb = other.GetComponent<Rigidbody>();
-			return new Collision
-			{
-				gameObject = other, collider = other.GetComponent<Collider>(), rigidbody = rb, transform = other.transform,
-				impulse = impulse, impactForceSum = impulse, relativeVelocity = impulse / (rb != null ? rb.mass : 1f),
-				contacts = new[] { new ContactPoint { point = (self.transform.position + other.transform.position) * 0.5f, thisCollider = self.GetComponent<Collider>(), otherCollider = other.GetComponent<Collider>() } }
-			};
+			return new Collision { gameObject = other, collider = other.GetComponent<Collider>(), rigidbody = other.GetComponent<Rigidbody>(), impactForceSum = impulse };
 		}
 
 		// ---- the other network peer ----
@@ -385,7 +379,7 @@ namespace UnityEngine
 			var go = (GameObject)Object.Instantiate(prefab, position, rotation);
 			foreach (NetworkView v in go.GetComponentsInChildren<NetworkView>(true))
 			{
-				v.group = group; v.mine = false; v.ownerPlayer = new NetworkPlayer { index = Network.isClient ? 0 : 1 }; v.id = new NetworkViewID { id = ++Network.nextView };
+				v.group = group; v.mine = false; v.ownerPlayer = new NetworkPlayer { index = Network.isClient ? 0 : 1 }; v.id = ++Network.nextView;
 			}
 			return go;
 		}

@@ -29,11 +29,9 @@ namespace UnityEngine
 			if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
 		}
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Copier.Copy(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Copier.Copy(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Copier.Copy(original, null, null); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -48,7 +46,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.kept = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { foreach (T t in FindObjectsOfType(typeof(T))) return t; return null; }
 		public static Object FindObjectOfType(Type type) { foreach (Object t in FindObjectsOfType(type)) return t; return null; }
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -117,7 +114,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+					bool serialized = f.IsPublic;
 					bool userType = type.Assembly != typeof(Object).Assembly;
 					if (userType && !serialized) continue;
 					if (!userType && !engine) continue;
@@ -161,8 +158,6 @@ namespace UnityEngine
 
 	public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 	[AttributeUsage(AttributeTargets.Method)] public class RPC : Attribute { }

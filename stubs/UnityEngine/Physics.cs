@@ -12,8 +12,8 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float angularVelocity, mass = 1f, gravityScale = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, fixedAngle;
+		public float angularVelocity, mass = 1f, gravityScale = 1f;
+		public bool isKinematic;
 		[NonSerialized] bool sleeping;
 		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 		public void AddForce(Vector2 force, ForceMode2D mode)
@@ -38,23 +38,19 @@ namespace UnityEngine
 			sleeping = false;
 		}
 		public void WakeUp() { sleeping = false; }
-		public void Sleep() { sleeping = true; velocity = Vector2.zero; angularVelocity = 0f; }
-		public bool IsSleeping() { return sleeping || velocity.sqrMagnitude < 1e-4f && Math.Abs(angularVelocity) < 1e-2f; }
-		public bool IsAwake() { return !IsSleeping(); }
 		internal void Move(float dt)
 		{
 			if (isKinematic || sleeping) return;
 			transform.position += (Vector3)(velocity * dt);
-			if (!fixedAngle && angularVelocity != 0f) transform.Rotate(0f, 0f, angularVelocity * dt, Space.World);
-			if (drag > 0f) velocity *= Math.Max(0f, 1f - drag * dt);
+			if (angularVelocity != 0f) transform.Rotate(0f, 0f, angularVelocity * dt, Space.World);
 		}
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true;
+		public float mass = 1f;
+		public bool isKinematic;
 		public int solverIterationCount = 6;
 		[NonSerialized] bool sleeping;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -75,22 +71,8 @@ namespace UnityEngine
 				default: return f / mass * Time.fixedDeltaTime;
 			}
 		}
-		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
-		{
-			if (isKinematic) return;
-			AddForce(force, mode);
-			AddTorque(Vector3.Cross(position - transform.position, force), mode);
-		}
 		public void AddTorque(float x, float y, float z, ForceMode mode) { AddTorque(new Vector3(x, y, z), mode); }
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		public void AddTorque(Vector3 torque, ForceMode mode) { if (!isKinematic) { angularVelocity += Change(torque, mode); sleeping = false; } }
-		public void AddExplosionForce(float force, Vector3 position, float radius)
-		{
-			Vector3 d = transform.position - position;
-			if (d.magnitude > radius) return;
-			AddForce(d.normalized * force * (1f - d.magnitude / radius), ForceMode.Impulse);
-		}
 		public void WakeUp() { sleeping = false; }
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public bool IsSleeping() { return sleeping || velocity.sqrMagnitude < 1e-4f && angularVelocity.sqrMagnitude < 1e-4f; }
@@ -102,90 +84,60 @@ namespace UnityEngine
 		}
 	}
 
+	// Colliders are boxes around the transform: position, and size scaled by the transform's scale.
 	public class Collider2D : Component
 	{
-		public bool enabled = true, isTrigger;
-		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D>(); } }
+		public bool enabled = true;
 		internal virtual Vector2 Size { get { return Vector2.one; } }
 		public Bounds bounds
 		{
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(Size.x * s.x), Math.Abs(Size.y * s.y), 0f));
+				return new Bounds(transform.position, new Vector3(Math.Abs(Size.x * s.x), Math.Abs(Size.y * s.y), 0f));
 			}
 		}
-		public bool OverlapPoint(Vector2 p) { Bounds b = bounds; return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; }
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
-		public Vector2 center { get { return offset; } set { offset = value; } }
 		internal override Vector2 Size { get { return size; } }
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-		internal override Vector2 Size { get { return new Vector2(radius * 2f, radius * 2f); } }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-		internal virtual Bounds Local { get { return new Bounds(Vector3.zero, Vector3.one); } }
+		internal virtual Vector3 Size { get { return Vector3.one; } }
 		public Bounds bounds
 		{
 			get
 			{
-				Bounds l = Local;
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(l.center), new Vector3(Math.Abs(l.size.x * s.x), Math.Abs(l.size.y * s.y), Math.Abs(l.size.z * s.z)));
+				return new Bounds(transform.position, new Vector3(Math.Abs(Size.x * s.x), Math.Abs(Size.y * s.y), Math.Abs(Size.z * s.z)));
 			}
 		}
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-		internal override Bounds Local { get { return new Bounds(center, size); } }
-	}
+	public class BoxCollider : Collider { }
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds Local { get { return new Bounds(center, Vector3.one * radius * 2f); } }
-	}
-
-	public class MeshCollider : Collider { }
+	public class SphereCollider : Collider { }
 
 	// Joints are data: what they connect.
-	public class Joint2D : Behaviour
+	public class DistanceJoint2D : Component
 	{
 		public Rigidbody2D connectedBody;
 		public bool collideConnected;
-	}
-	public class DistanceJoint2D : Joint2D
-	{
 		public float distance = 1f;
-		public Vector2 anchor, connectedAnchor;
-		public bool maxDistanceOnly;
 	}
-	public class Joint : Component
+	public class FixedJoint : Component
 	{
 		public Rigidbody connectedBody;
-		public float breakForce = float.PositiveInfinity, breakTorque = float.PositiveInfinity;
 	}
-	public class FixedJoint : Joint { }
 
 	public struct ContactPoint2D
 	{
-		public Vector2 point, normal;
-		public Collider2D collider, otherCollider;
+		public Vector2 point;
 	}
 
 	public class Collision2D
@@ -193,16 +145,8 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Collider2D collider;
 		public Rigidbody2D rigidbody;
-		public Transform transform;
 		public Vector2 relativeVelocity;
 		public ContactPoint2D[] contacts;
-		public bool enabled = true;
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
 	}
 
 	public class Collision
@@ -210,41 +154,26 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Collider collider;
 		public Rigidbody rigidbody;
-		public Transform transform;
-		public Vector3 relativeVelocity, impactForceSum, impulse;
-		public ContactPoint[] contacts;
+		public Vector3 impactForceSum;
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal;
-		public float distance, fraction;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
+		public Vector2 point;
+		public float distance;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point, normal;
 		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-	}
-
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float d) { return origin + direction * d; }
 	}
 
 	public static class Physics2D
 	{
-		public const int AllLayers = -1, DefaultRaycastLayers = -5;
-		public static Vector2 gravity = new Vector2(0f, -9.81f);
+		// All layers but Ignore Raycast.
+		const int DefaultRaycastLayers = -5;
 
 		static IEnumerable<Collider2D> Colliders(int mask)
 		{
@@ -267,16 +196,13 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-		public static Collider2D OverlapCircle(Vector2 point, float radius) { Collider2D[] all = OverlapCircleAll(point, radius); return all.Length > 0 ? all[0] : null; }
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D[] all = RaycastAll(origin, direction, distance, layerMask);
 			return all.Length > 0 ? all[0] : new RaycastHit2D();
 		}
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) { return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) { return RaycastAll(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
@@ -288,21 +214,19 @@ namespace UnityEngine
 				Bounds b = c.bounds;
 				b.extents = new Vector3(b.extents.x, b.extents.y, 1e6f);
 				if (Query.Ray(b, origin, dir, distance, out d))
-					hits.Add(new RaycastHit2D { collider = c, distance = d, point = (Vector3)origin + dir * d, fraction = float.IsInfinity(distance) ? 0f : d / distance, normal = -(Vector2)dir });
+					hits.Add(new RaycastHit2D { collider = c, distance = d, point = (Vector3)origin + dir * d});
 			}
 			hits.Sort((a, h) => a.distance.CompareTo(h.distance));
 			return hits.ToArray();
 		}
-		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+		// All layers but Ignore Raycast.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
+			const int layerMask = -5;
 			hitInfo = new RaycastHit();
 			bool found = false;
 			Vector3 dir = direction.normalized;
@@ -316,14 +240,12 @@ namespace UnityEngine
 					if (c.enabled && !c.bounds.Contains(origin) && Query.Ray(c.bounds, origin, dir, distance, out d) && (!found || d < hitInfo.distance))
 					{
 						found = true;
-						hitInfo = new RaycastHit { collider = c, distance = d, point = origin + dir * d, normal = -dir };
+						hitInfo = new RaycastHit { collider = c, distance = d };
 					}
 				}
 			}
 			return found;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance); }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, float.PositiveInfinity); }
 	}
 
 	static class Query
