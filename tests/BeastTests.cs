@@ -43,7 +43,9 @@ public class BeastTests : GameTest
 	static void Palette(string kind, float red)
 	{
 		var t = new Texture2D(4, 4);
-		t.SetPixel(0, 0, new Color(red, 0, 0));
+		var pixels = new Color[16];
+		pixels[0] = new Color(red, 0, 0);
+		t.SetPixels(pixels);
 		Host.Asset("Sprites/Beast_" + kind, t);
 	}
 	static void Hit(GameObject a, GameObject b, float speed) => Host.Collide2D(a, b, new Vector2(speed, 0), Vector2.zero);

@@ -16,17 +16,13 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return ownerObject.GetComponent(type); }
 		public Component GetComponent(string type) { return ownerObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : class { return ownerObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return ownerObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return ownerObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return ownerObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { ownerObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { ownerObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { ownerObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { ownerObject.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { ownerObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { ownerObject.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { ownerObject.BroadcastMessage(methodName, value, options); }
 
 		public Renderer renderer { get { return ownerObject.renderer; } }
 		public Rigidbody rigidbody { get { return ownerObject.rigidbody; } }

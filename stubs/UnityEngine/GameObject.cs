@@ -14,7 +14,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		public GameObject(string name, params Type[] components) : this(name, true) { foreach (Type t in components) AddComponent(t); }
 		internal GameObject(string name, bool register)
@@ -38,7 +37,6 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -96,7 +94,6 @@ namespace UnityEngine
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
 			}
 		}
-		public Component AddComponent(string className) { return AddComponent(Host.FindType(className)); }
 
 		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
 		public Component GetComponent(Type type)
@@ -115,7 +112,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (c is T && !c.destroyed) list.Add(c as T);
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() where T : class { T[] all = GetComponentsInChildren<T>(); return all.Length > 0 ? all[0] : null; }
 		public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
 		{
@@ -142,8 +138,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeInHierarchy) return;

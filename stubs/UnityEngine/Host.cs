@@ -31,8 +31,8 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
 			objects.Clear(); destroyQueue.Clear(); timers.Clear(); invokes.Clear(); routines.Clear(); keyEvents.Clear(); Exceptions.Clear();
-			Input.held.Clear(); Input.down.Clear(); Input.up.Clear(); Input.mousePosition = Vector3.zero;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0f;
+			Input.held.Clear(); Input.down.Clear(); Input.up.Clear();
+			Time.time = Time.deltaTime = 0f;
 			Time.timeScale = 1f; Time.frameCount = 0;
 			Application.levels.Clear(); Application.pendingLevel = null; Application.loadedLevel = 0; Application.loadedLevelName = "";
 			Application.openedUrls.Clear(); Application.quitRequested = false; Application.runInBackground = false;
@@ -63,16 +63,6 @@ namespace UnityEngine
 		/// <summary>Registers an asset that Resources.Load finds under its path.</summary>
 		public static void Asset(string path, Object asset) { Resources.assets[path] = asset; }
 		public static void Seed(int seed) { Random.seed = seed; }
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t != null) return t;
-			}
-			throw new ArgumentException("Can't add component because class '" + name + "' doesn't exist!");
-		}
-
 		internal static void Awaken(Component c)
 		{
 			var b = c as MonoBehaviour;
@@ -263,11 +253,8 @@ namespace UnityEngine
 		public static void Step(float seconds = 1f / 60f)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.timeSinceLevelLoad += Time.deltaTime;
-			Time.realtimeSinceStartup += seconds;
 			RunStarts();
 			foreach (GameObject go in SceneObjects().ToList())
 				if (go.activeInHierarchy)
@@ -310,7 +297,6 @@ namespace UnityEngine
 				if (!go.destroyed && go.transform.parent == null && !go.kept) DestroyNow(go);
 			Application.loadedLevel = Application.levels.IndexOf(name);
 			Application.loadedLevelName = name;
-			Time.timeSinceLevelLoad = 0f;
 			if (LevelLoader != null) LevelLoader(name);
 			Broadcast("OnLevelWasLoaded", Application.loadedLevel, false);
 		}

@@ -7,14 +7,14 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+		public static float time, deltaTime;
 		public static float timeScale = 1f, fixedDeltaTime = 0.02f;
 		public static int frameCount;
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		None = 0, Tab = 9, Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
@@ -25,34 +25,24 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		public static Vector3 mousePosition;
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetKey(string name) { return held.Contains(Parse(name)); }
-		public static bool GetKeyDown(string name) { return down.Contains(Parse(name)); }
 		public static bool GetKeyUp(string name) { return up.Contains(Parse(name)); }
 		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 		// Unity's key names: "a", "1", "space", "left shift", "up" ...
-		internal static KeyCode Parse(string name)
+		static KeyCode Parse(string name)
 		{
 			string n = name.Trim().ToLowerInvariant();
 			if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
 			if (n == "up" || n == "down" || n == "left" || n == "right") n += "arrow";
-			string[] words = n.Split(' ');
-			if (words.Length == 2 && (words[1] == "shift" || words[1] == "ctrl" || words[1] == "alt"))
-				n = words[0] + (words[1] == "ctrl" ? "control" : words[1]);
 			KeyCode k;
 			if (Enum.TryParse(n.Replace(" ", ""), true, out k)) return k;
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 	}
-
-	public enum RuntimePlatform { LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -60,11 +50,8 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		public static int loadedLevel;
 		public static string loadedLevelName = "";
-		public static bool runInBackground, isEditor, isPlaying = true;
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static int levelCount { get { return levels.Count; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string persistentDataPath { get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData); } }
+		public static bool runInBackground;
+		// Nothing leaves the machine: an address or a quit is only recorded.
 		public static readonly List<string> openedUrls = new List<string>();
 		public static bool quitRequested;
 
@@ -73,13 +60,9 @@ namespace UnityEngine
 			if (!levels.Contains(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it is not in the level list"); return; }
 			pendingLevel = name;
 		}
-		public static void LoadLevel(int index) { LoadLevel(levels[index]); }
-		// Nothing leaves the machine: the address is only recorded.
 		public static void OpenURL(string url) { openedUrls.Add(url); }
 		public static void Quit() { quitRequested = true; }
 	}
-
-	public enum FullScreenMode { Windowed }
 
 	// The display stand-in: a short list of resolutions and the mode last asked for.
 	public static class Screen
@@ -92,8 +75,6 @@ namespace UnityEngine
 			new Resolution { width = 1280, height = 720, refreshRate = 60 },
 			new Resolution { width = 1920, height = 1080, refreshRate = 60 },
 		};
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static void SetResolution(int w, int h, bool full) { SetResolution(w, h, full, 0); }
 		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) { width = w; height = h; fullScreen = full; }
 	}
 
@@ -116,20 +97,12 @@ namespace UnityEngine
 	public static class AudioListener
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void Break() { }
+		internal static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
 	public class TextAsset : Object
@@ -143,19 +116,14 @@ namespace UnityEngine
 	public static class Resources
 	{
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		public static Object Load(string path) { return Load(path, typeof(Texture2D)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path, Type type)
+		public static T Load<T>(string path) where T : Object
 		{
 			Object o;
-			if (assets.TryGetValue(path, out o) && type.IsInstanceOfType(o)) return o;
-			if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
-			{
-				var t = new Texture2D(4, 4) { name = path };
-				assets[path] = t;
-				return t;
-			}
-			return null;
+			if (assets.TryGetValue(path, out o) && o is T) return (T)o;
+			if (typeof(T) != typeof(Texture2D)) return null;
+			var t = new Texture2D(4, 4) { name = path };
+			assets[path] = t;
+			return (T)(Object)t;
 		}
 	}
 }
