@@ -70,8 +70,9 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
+			// As in Unity, a coroutine that doesn't exist is logged, not thrown.
 			var routine = Host.Invoke(this, methodName, value) as IEnumerator;
-			if (routine == null) throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started!");
+			if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return Host.StartRoutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Host.routines.RemoveAll(r => r.owner == this && r.method == methodName); }

@@ -138,8 +138,7 @@ namespace UnityEngine
 		internal static object Invoke(MonoBehaviour c, string name, object value)
 		{
 			MethodInfo m = Find(c.GetType(), name);
-			if (m == null) throw new MissingMethodException(c.GetType().Name, name);
-			return Run(c, m, value);
+			return m == null ? null : Run(c, m, value);
 		}
 		static object Run(object target, MethodInfo m, object value)
 		{
