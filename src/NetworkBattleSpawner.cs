@@ -154,6 +154,7 @@ public class NetworkBattleSpawner : MonoBehaviour {
 	IEnumerator StartBuildPhase () {
 		yield return new WaitForSeconds(2f);
 		Mapnametext.GetComponent<UILabel>().text = "Build Phase";
+		EnableScores();
 		GetComponent<NetworkEditorManager>().StartCoroutine("PopulateBlocks");
 		Mapsizetext.GetComponent<UILabel>().text = "30 Seconds To Build";
 	}

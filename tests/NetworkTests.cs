@@ -27,8 +27,9 @@ public class NetworkTests : GameTest
 
 	NetworkBattleSpawner Battlefield()
 	{
-		foreach (string n in "Bet1 Bet2 MapSize_Text MapName_Text ScoreboardServer ScoreboardClient Winnings_Text ServerBet_Text ClientBet_Text".Split(' ')) Label(n);
+		foreach (string n in "Bet1 Bet2 MapSize_Text MapName_Text Winnings_Text ServerBet_Text ClientBet_Text".Split(' ')) Label(n);
 		foreach (string n in "Panel_Scores Panel_WaitingForPlayer Panel_Disconnect".Split(' ')) Make<UIPanel>(n);
+		foreach (string n in "ScoreboardServer ScoreboardClient".Split(' ')) Child(GameObject.Find("Panel_Scores"), n).AddComponent<UILabel>();
 		GameObject bets = Make<UIPanel>("Panel_Betting").gameObject;
 		foreach (string n in "Button_Increase Button_Decrease Button_Lock".Split(' ')) Child(bets, n).AddComponent<UIButton>();
 		Child(bets, "AvailableGold").AddComponent<UILabel>();
@@ -40,6 +41,9 @@ public class NetworkTests : GameTest
 		s.GetComponent<NetworkEditorManager>().Block = Viewed("Block");
 		Host.Step(); return s;
 	}
+
+	// A round under way: the build phase has shown the scores.
+	NetworkBattleSpawner Round() { var s = Battlefield(); s.ScorePanel.SetActive(true); return s; }
 
 	GameObject brick;
 	GameObject BrickPrefab()
@@ -142,6 +146,7 @@ public class NetworkTests : GameTest
 		Assert.Equal(95, ProfileData.TotalCoins);
 		Host.Run(2f);
 		Assert.Equal("Build Phase|30 Seconds To Build", Text("MapName_Text") + "|" + Text("MapSize_Text"));
+		Assert.True(Active("ScoreboardServer") && Active("ScoreboardClient"));
 		Host.Run(0.1f);
 		Assert.Equal(36, s.AllBlocks.Count);
 		Assert.Equal(18, s.AllBlocks.Count(b => b.networkView.group == 25 && b.transform.position.x < 0));
@@ -275,7 +280,7 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void HitsDamageScoreAndShowNumbers()
 	{
-		Server(); var s = Battlefield();
+		Server(); var s = Round();
 		GameObject b = Brick(26, 3, 0.1f), ball = Ball();
 		var nb = b.GetComponent<NetworkBrick>();
 		Host.Run(0.8f); Host.Seed(1);
@@ -298,7 +303,7 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void WhichHitsDamageAndACritShowsHereOnly()
 	{
-		Server(); var s = Battlefield();
+		Server(); var s = Round();
 		GameObject b = Brick(25, -3, 0.1f), plain = Ball(0), typed = Ball();
 		Hit(b, plain, 5);
 		Host.Run(0.8f); Host.Seed(1);
@@ -321,7 +326,7 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void TheOtherSidesBrickOnlyShows()
 	{
-		Client(); Battlefield();
+		Client(); Round();
 		GameObject b = Host.PeerInstantiate(BrickPrefab(), new Vector3(3, 0.1f, 0), Quaternion.identity, 26);
 		Host.Run(0.8f);
 		Hit(b, Ball(), 20);
@@ -340,7 +345,7 @@ public class NetworkTests : GameTest
 	public void TheFirstTo1500FinishesOnce()
 	{
 		ProfileData.TotalCoins = 100;
-		Server(); var s = Battlefield();
+		Server(); var s = Round();
 		Rpc("HideWaitingPanel"); Rpc("SetClientBet", 10); Rpc("ClientSetReady"); Click("LockBet");
 		GameObject theirs = Brick(26, 3, 0.1f), ours = Brick(25, -3, 0.1f), ball = Ball(1);
 		Host.Run(0.8f);
@@ -356,7 +361,7 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void BricksFallWithoutSupport()
 	{
-		Server(); Battlefield();
+		Server(); Round();
 		GameObject low = Brick(26, 3, 0.25f), high = Brick(26, 3, 0.75f), alone = Brick(26, 5, 0.75f), ground = Brick(26, 7, 0.1f);
 		Host.Run(1.5f);
 		Assert.True(low.rigidbody.isKinematic && high.rigidbody.isKinematic && ground.rigidbody.isKinematic);
@@ -389,7 +394,9 @@ public class NetworkTests : GameTest
 		Assert.Equal(new[] { 25, 26 }, Network.removedRpcGroups.Distinct());
 		Host.Run(5f);
 		Assert.Equal("Available Gold: 95", Text("AvailableGold"));
-		Assert.Equal("|||0|0|0", string.Join("|", "Winnings_Text MapName_Text MapSize_Text ServerBet_Text ClientBet_Text ScoreboardClient".Split(' ').Select(Text)));
+		Assert.Equal("|||0|0", string.Join("|", "Winnings_Text MapName_Text MapSize_Text ServerBet_Text ClientBet_Text".Split(' ').Select(Text)));
+		Assert.Equal("0", s.ScorePanel.transform.Find("ScoreboardClient").GetComponent<UILabel>().text);
+		Assert.False(s.ScorePanel.activeSelf);
 		Assert.False(Shown("Panel_Winnings"));
 		Assert.True(On("Button_Lock") && On("Button_Increase"));
 		NoScriptErrors();
