@@ -297,7 +297,7 @@ public class NetworkBattleSpawner : MonoBehaviour {
 		if(!Network.isServer){
 			Network.Instantiate(Cannon_Green, new Vector3(4.5f,0f,0f), Quaternion.Euler(new Vector3(0f,180f,0f)), 0);
 			
-			Network.Instantiate(CannonFireSmoke, new Vector3(-4.5f,0f,0f), Quaternion.identity, 0);
+			Network.Instantiate(CannonFireSmoke, new Vector3(4.5f,0f,0f), Quaternion.identity, 0);
 		}
 	}
 	

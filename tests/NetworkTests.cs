@@ -199,6 +199,7 @@ public class NetworkTests : GameTest
 		Rpc("SpawnClientCannon");
 		var green = GameObject.Find("Cannon_Green(Clone)").transform;
 		Assert.Equal(new Vector3(4.5f, 0, 180), green.position + Vector3.forward * green.eulerAngles.y);
+		Assert.Equal(4.5f, GameObject.Find("Smoke(Clone)").transform.position.x);
 		new GameObject("OrangeCrystal");
 		Rpc("FinishRound", "green"); Rpc("AwardClientCoins", 15);
 		Assert.Equal("Green Wins!", Text("Winnings_Label"));
