@@ -48,7 +48,7 @@ namespace UnityEngine
 			{
 				if (enabledField == value) return;
 				enabledField = value;
-				if (ownerObject != null && ownerObject.activeInHierarchy) Host.Call(this, value ? "OnEnable" : "OnDisable", null, false);
+				if (ownerObject != null && ownerObject.activeInHierarchy) Host.Call(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}

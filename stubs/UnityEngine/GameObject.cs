@@ -133,7 +133,7 @@ namespace UnityEngine
 		{
 			bool received = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) received |= Host.Call(c, methodName, value, true);
+				if (c is MonoBehaviour && !c.destroyed) received |= Host.Call(c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

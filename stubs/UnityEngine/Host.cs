@@ -67,8 +67,8 @@ namespace UnityEngine
 		{
 			var b = c as MonoBehaviour;
 			if (b == null) return;
-			if (!b.awoken) { b.awoken = true; Call(b, "Awake", null, false); }
-			if (b.enabled && !b.destroyed) Call(b, "OnEnable", null, false);
+			if (!b.awoken) { b.awoken = true; Call(b, "Awake", null); }
+			if (b.enabled && !b.destroyed) Call(b, "OnEnable", null);
 		}
 		internal static void Activated(GameObject go)
 		{
@@ -79,7 +79,7 @@ namespace UnityEngine
 		internal static void Deactivated(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
-				if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call(c, "OnDisable", null, false);
+				if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call(c, "OnDisable", null);
 			routines.RemoveAll(r => r.owner.ownerObject == go);
 			foreach (Transform t in go.transform.children.ToArray()) if (t.gameObject.activeSelf) Deactivated(t.gameObject);
 		}
@@ -90,8 +90,8 @@ namespace UnityEngine
 			if (go != null)
 			{
 				foreach (Transform t in go.transform.children.ToArray()) DestroyNow(t.gameObject);
-				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call(c, "OnDisable", null, false);
-				foreach (Component c in go.components.ToArray()) { Call(c, "OnDestroy", null, false); c.destroyed = true; }
+				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call(c, "OnDisable", null);
+				foreach (Component c in go.components.ToArray()) { Call(c, "OnDestroy", null); c.destroyed = true; }
 				go.transform.AttachTo(null);
 				go.destroyed = true;
 				objects.Remove(go);
@@ -103,7 +103,7 @@ namespace UnityEngine
 			if (comp != null)
 			{
 				if (comp is Transform) return;
-				Call(comp, "OnDestroy", null, false);
+				Call(comp, "OnDestroy", null);
 				comp.destroyed = true;
 				comp.ownerObject.components.Remove(comp);
 				invokes.RemoveAll(i => i.owner == comp);
@@ -126,7 +126,7 @@ namespace UnityEngine
 			return m;
 		}
 		/// <summary>Calls a method by name as the engine does; a coroutine is started. False when there is none.</summary>
-		internal static bool Call(Component c, string name, object value, bool passValue)
+		internal static bool Call(Component c, string name, object value)
 		{
 			if (!(c is MonoBehaviour) || c.destroyed) return false;
 			MethodInfo m = Find(c.GetType(), name);
@@ -143,14 +143,7 @@ namespace UnityEngine
 		static object Run(object target, MethodInfo m, object value)
 		{
 			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
-			try { return m.Invoke(target, args); }
-			catch (TargetInvocationException e)
-			{
-				Exceptions.Add(e.InnerException);
-				Debug.LogError(e.InnerException);
-				return null;
-			}
+			return RunMethod(target, m, ps.Length == 0 ? null : new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
 		}
 		internal static object RunMethod(object target, MethodInfo m, object[] args)
 		{
@@ -235,7 +228,7 @@ namespace UnityEngine
 		static void Broadcast(string name, object value, bool onlyStarted)
 		{
 			foreach (MonoBehaviour b in Behaviours())
-				if (b && b.enabled && b.gameObject.activeInHierarchy && (!onlyStarted || b.started)) Call(b, name, value, true);
+				if (b && b.enabled && b.gameObject.activeInHierarchy && (!onlyStarted || b.started)) Call(b, name, value);
 		}
 		static void RunStarts()
 		{
@@ -243,7 +236,7 @@ namespace UnityEngine
 			{
 				bool any = false;
 				foreach (MonoBehaviour b in Behaviours())
-					if (!b.started && b && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; any = true; Call(b, "Start", null, false); }
+					if (!b.started && b && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; any = true; Call(b, "Start", null); }
 				if (!any) return;
 			}
 		}
