@@ -556,4 +556,45 @@ public class NetworkBrick : MonoBehaviour
         yield return new WaitForSeconds(0.075f);
         base.renderer.material.color = new Color(1f, 1f, 1f);
     }
+
+    // Heat shots set the brick burning: a tick every 0.5 s after the first, 2 damage each, while
+    // stone burns half as many ticks at 1 damage, as BrickShatter's blocks do.
+    private IEnumerator Ignite(int times)
+    {
+        int DamageToApply = 2;
+        if (MyName.Contains("Stone"))
+        {
+            DamageToApply = 1;
+            times = (int)((float)times / 2f);
+        }
+        ImpactSounds myImpactSounds = GetComponent<ImpactSounds>();
+        myImpactSounds.MakeCustomNoise(FireHitSound, 1f);
+        OnFire = true;
+        GameObject newfirefx = (GameObject)UnityEngine.Object.Instantiate(FireFX, base.transform.position, base.transform.rotation);
+        newfirefx.transform.parent = base.transform;
+        for (int i = 1; i < times; i++)
+        {
+            yield return new WaitForSeconds(0.5f);
+            ApplyDamage(DamageToApply);
+            myImpactSounds.MakeCustomNoise(FireHitSound, 1f);
+        }
+        UnityEngine.Object.Destroy(newfirefx);
+        OnFire = false;
+    }
+
+    // Acid shots raise the crit chance by 20 for 8 s; the effect then lingers 1 s.
+    private IEnumerator Acid()
+    {
+        OnAcid = true;
+        GameObject newacidFX = (GameObject)UnityEngine.Object.Instantiate(AcidFX, base.transform.position, base.transform.rotation);
+        newacidFX.transform.parent = base.transform;
+        OriginalCritChance = CritChance;
+        CritChance += 20f;
+        yield return new WaitForSeconds(8f);
+        CritChance = OriginalCritChance;
+        newacidFX.GetComponent<ParticleSystem>().Stop();
+        yield return new WaitForSeconds(1f);
+        UnityEngine.Object.Destroy(newacidFX);
+        OnAcid = false;
+    }
 }

@@ -325,6 +325,29 @@ public class NetworkTests : GameTest
 	}
 
 	[Fact]
+	public void HeatBurnsABrickAndAcidRaisesItsCritChance()
+	{
+		Server(); Round();
+		var nb = BrickPrefab().GetComponent<NetworkBrick>();
+		nb.FireFX = Prefab("Fire"); nb.AcidFX = Prefab("AcidFX", typeof(ParticleSystem)); nb.FireHitSound = AudioClip.Create("burn", 1);
+		nb.gameObject.AddComponent<ImpactSounds>().LooseSound = Prefab("Sound", typeof(AudioSource), typeof(DecayAndDisappear));
+		GameObject hot = Brick(26, 3, 0.1f), sour = Brick(26, -3, 0.1f), heat = Ball(0), acid = Ball(0), plain = Ball(0);
+		heat.name = "HeatBall"; acid.name = "AcidBall";
+		Host.Run(0.8f); Host.Seed(5);
+		Hit(hot, heat, 0.5f); Hit(sour, acid, 0.5f);
+		Assert.NotNull(hot.transform.Find("Fire(Clone)"));
+		Host.Run(2.1f);
+		Assert.Equal(82, Health(hot));
+		Assert.Null(GameObject.Find("Fire(Clone)"));
+		int crits = 0;
+		for (int i = 0; i < 40; i++) { Hit(sour, plain, 2); crits += Numbers().Split(' ').Count(n => n.EndsWith("c")); Host.Run(0.15f); foreach (FloatingNumbers f in Object.FindObjectsOfType(typeof(FloatingNumbers))) Object.Destroy(f.gameObject); Host.Step(); }
+		Assert.InRange(crits, 6, 20);
+		Host.Run(3f);
+		Assert.Null(GameObject.Find("AcidFX(Clone)"));
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void TheOtherSidesBrickOnlyShows()
 	{
 		Client(); Round();
