@@ -129,6 +129,21 @@ public class BeastTests : GameTest
 	}
 
 	[Fact]
+	public void ARegeneratingBeastHealsOneEveryTwoSeconds()
+	{
+		Host.Seed(0);
+		GameObject beast = Spawn();
+		beast.GetComponent<Beast_Behavior>().CancelInvoke("Roar");
+		beast.GetComponent<Beast_Behavior>().MyFire.SetActive(false);
+		beast.SendMessage("HurtEffect");
+		beast.GetComponent<Beast_Behavior>().CancelInvoke("Think");
+		Assert.Equal(126, bar.width);
+		Host.Run(2.1f);
+		Assert.Equal(127, bar.width);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void FireBurnsOneASecondButNeverKills()
 	{
 		Host.Seed(1);

@@ -209,9 +209,11 @@ namespace UnityEngine
 				if (!invokes.Contains(i) || Time.time < i.due) continue;
 				if (!i.owner) { invokes.Remove(i); continue; }
 				if (i.repeat >= 0f) i.due += Math.Max(i.repeat, 1e-4f); else invokes.Remove(i);
-				MethodInfo m = Find(i.owner.GetType(), i.method);
 				// As in Unity, Invoke calls only a method that takes no parameters.
-				if (m == null || m.GetParameters().Length > 0) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
+				MethodInfo m = null;
+				for (Type t = i.owner.GetType(); t != null && m == null; t = t.BaseType)
+					m = t.GetMethod(i.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Run(i.owner, m, null);
 			}
 		}
