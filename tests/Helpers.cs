@@ -15,15 +15,15 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
-	protected readonly string Home;
+	readonly string userFolder;
 
 	protected GameTest()
 	{
-		Home = Path.Combine(Path.GetTempPath(), "bf-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Home);
-		Environment.SetEnvironmentVariable("HOME", Home);
-		Directory.CreateDirectory(Path.Combine(Home, ".config"));
-		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, ".config"));
+		userFolder = Path.Combine(Path.GetTempPath(), "bf-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(userFolder);
+		Environment.SetEnvironmentVariable("HOME", userFolder);
+		Directory.CreateDirectory(Path.Combine(userFolder, ".config"));
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(userFolder, ".config"));
 		Host.Reset();
 		ResetStatics();
 		UITooltip.shownText = null;
@@ -33,7 +33,7 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Host.Reset();
-		try { Directory.Delete(Home, true); } catch (IOException) { }
+		try { Directory.Delete(userFolder, true); } catch (IOException) { }
 	}
 
 	/// <summary>The game's save folder under ApplicationData.</summary>
