@@ -64,9 +64,7 @@ namespace UnityEngine
 		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 		public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return Host.invokes.Exists(i => i.owner == this); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -76,12 +74,10 @@ namespace UnityEngine
 			return Host.StartRoutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Host.routines.RemoveAll(r => r.owner == this && r.method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Host.routines.RemoveAll(r => r.owner == this && r.stack.Contains(routine)); }
 	}
 
 	public sealed class Coroutine : YieldInstruction { internal bool done; }
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

@@ -87,7 +87,7 @@ namespace UnityEngine
 			if (c.GetType().Assembly == typeof(Object).Assembly) return;
 			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
 			{
-				if (f.GetValue(c) != null || f.IsInitOnly || !f.IsPublic) continue;
+				if (f.GetValue(c) != null || f.IsInitOnly) continue;
 				Type t = f.FieldType;
 				if (t == typeof(string)) f.SetValue(c, "");
 				else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));

@@ -114,14 +114,12 @@ namespace UnityEngine
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-					bool serialized = f.IsPublic;
 					bool userType = type.Assembly != typeof(Object).Assembly;
-					if (userType && !serialized) continue;
+					if (userType && !f.IsPublic) continue;
 					if (!userType && !engine) continue;
 					f.SetValue(dst, MapValue(f.GetValue(src), map));
 				}
 			if (src is Behaviour) ((Behaviour)dst).enabledField = ((Behaviour)src).enabledField;
-			if (src is Renderer) ((Renderer)dst).ownMaterial = false;
 			if (src is Animation) ((Animation)dst).states = ((Animation)src).states.ConvertAll(st => (AnimationState)CloneValue(st, map));
 		}
 
