@@ -37,7 +37,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>The game's save folder under ApplicationData.</summary>
-	protected string SaveFolder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blasted Fortress"); } }
+	public static string SaveFolder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blasted Fortress"); } }
 
 	static void ResetStatics()
 	{

@@ -8,7 +8,7 @@ using P = ProfileData;
 // The settings the boot level keeps, and saves as ProfileData writes them.
 static class Saves
 {
-	internal static string File(string name) { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blasted Fortress", name); }
+	internal static string File(string name) { return Path.Combine(GameTest.SaveFolder, name); }
 	// The kept settings object once boot has moved on to the logo.
 	internal static SaveLoadSettings Boot(float volume = 1f)
 	{
