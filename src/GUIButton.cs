@@ -158,7 +158,7 @@ public class GUIButton : MonoBehaviour
 					// With a target set, both the named object's slider and this button's
 					// grandparent slider are toggled; SignalToSend is only broadcast when no
 					// target is set.
-					if(WhoToSendSignalTo != null)
+					if(!string.IsNullOrEmpty(WhoToSendSignalTo))
 					{
 						GameObject.Find(WhoToSendSignalTo).GetComponent<MenuSlideinSlideout>().ToggleTarget();
 						transform.parent.parent.GetComponent<MenuSlideinSlideout>().ToggleTarget();

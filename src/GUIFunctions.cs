@@ -158,7 +158,7 @@ public class GUIFunctions : MonoBehaviour
 				
 		if(SendsSignal == true)
 		{
-			if(WhoToSendSignalTo != null)
+			if(!string.IsNullOrEmpty(WhoToSendSignalTo))
 			{
 				GameObject.Find(WhoToSendSignalTo).GetComponent<MenuSlideinSlideout>().ToggleTarget();
 				transform.parent.parent.GetComponent<MenuSlideinSlideout>().ToggleTarget();

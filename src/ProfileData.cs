@@ -293,7 +293,10 @@ public class ProfileData : MonoBehaviour {
 			DifficultyMultiplier=1;
 			DialoguePanel=GameObject.Find("Panel_Dialogue");
 			OKButton=GameObject.Find("OKButton");
+			OKButton.GetComponent<UIButtonMessage>().target=gameObject;
+			GameObject.Find("NPC").GetComponent<UIButtonMessage>().target=gameObject;
 			DialoguePanel.SetActive(false);
+			Invoke("SpawnPresent",0.5f);
 		}
 		if (level == 4){
 			if (GameObject.Find("SettingsManager"))AudioListener.volume = GameObject.Find("SettingsManager").GetComponent<SaveLoadSettings>().MasterVolume *2;

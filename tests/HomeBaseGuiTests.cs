@@ -76,7 +76,7 @@ public class HomeBaseGuiTests : GameTest
 		b.SendsSignal = true; b.WhoToSendSignalTo = "Menu"; b.SignalToSend = "Close";
 		Host.Step(); Click(b); Host.Step();
 		Assert.True(named.transform.position == Vector3.right && gp.transform.position == Vector3.right && w.gameObject.activeSelf);
-		b.WhoToSendSignalTo = null;
+		b.WhoToSendSignalTo = "";
 		Click(b);
 		Assert.False(w.gameObject.activeSelf);
 	}
@@ -220,6 +220,8 @@ public class HomeBaseGuiTests : GameTest
 	{
 		var b = Button(new GameObject("Btn"));
 		b.HoverSound = new AudioClip(); b.ClickSound = new AudioClip(); b.IncreasesExplosions = true;
+		b.SendsSignal = true; b.SignalToSend = "Close";
+		var w = Child(b.gameObject, "Window").AddComponent<CloseWindow>();
 		b.transform.localScale = new Vector3(2, 2, 1);
 		P.ProgressPoints = 10;
 		Host.Step(); Host.MouseEnter(b.gameObject);
@@ -229,6 +231,7 @@ public class HomeBaseGuiTests : GameTest
 		Press();
 		Assert.Same(b.ClickSound, b.audio.clip);
 		Assert.Equal(new[] { 1, 0, 0, 0 }, Mods());
+		Assert.False(w.gameObject.activeSelf);
 		Host.MouseExit(b.gameObject);
 		Assert.Equal(new Vector3(2, 2, 1), b.transform.localScale);
 		NoScriptErrors();

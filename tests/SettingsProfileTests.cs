@@ -65,10 +65,11 @@ public class SettingsProfileTests : GameTest
 	static SettingsManager SettingsScreen()
 	{
 		foreach (string n in new[] { "LabelAntialiasing", "LabelAnisotropy", "LabelVsync", "LabelVolume" }) Label(n);
-		Make<UISlider>("Slider_Volume");
+		var slider = Make<UISlider>("Slider_Volume");
 		var popup = Child(new GameObject("Panel_ResList"), "Popup List").AddComponent<UIPopupList>();
 		var screen = Make<SettingsManager>("Panel_Settings");
 		screen.ResList = popup.gameObject;
+		slider.onChange.Add(new EventDelegate(screen, "OnVolumeChange"));
 		popup.onChange.Add(new EventDelegate(screen, "OnResolutionChange"));
 		Host.Step();
 		return screen;
@@ -118,12 +119,11 @@ public class SettingsProfileTests : GameTest
 	[Fact]
 	public void VolumeSkipsItsFirstChangeAndResolutionSkipsPlaceholders()
 	{
-		var settings = Saves.Boot();
+		var settings = Saves.Boot(0.5f);
 		var screen = SettingsScreen();
-		GameObject.Find("Slider_Volume").GetComponent<UISlider>().value = 0.3f;
-		screen.SendMessage("OnVolumeChange");
-		Assert.Equal((1f, 1f), (settings.MasterVolume, AudioListener.volume));
-		screen.SendMessage("OnVolumeChange");
+		var slider = GameObject.Find("Slider_Volume").GetComponent<UISlider>();
+		Assert.Equal((0.5f, 1f), (slider.value, AudioListener.volume));
+		slider.value = 0.3f;
 		Assert.Equal((0.3f, 0.3f), (settings.MasterVolume, AudioListener.volume));
 		Assert.Equal("" + 0.3f, File.ReadAllLines(Saves.File("Settings.bfs"))[3]);
 		foreach (string entry in new[] { "Select Resolution", "0x0 0hz" })
@@ -212,10 +212,11 @@ public class SettingsProfileTests : GameTest
 	public void DifficultySliderUnlockAndInitializeData()
 	{
 		var profile = Make<ProfileData>("ProfileData");
-		Make<UISlider>("Slider").value = 0.5f;
+		var slider = Make<UISlider>("Slider");
+		slider.onChange.Add(new EventDelegate(profile, "OnDifficultyChange"));
 		Label("DiffLabel");
 		Host.Step();
-		profile.SendMessage("OnDifficultyChange");
+		slider.value = 0.5f;
 		Assert.Equal((1.5f, $"Difficulty: {1.5f}x"), (P.DifficultyMultiplier, Text("DiffLabel")));
 		P.Unlock(2);
 		P.Unlock(4);
@@ -225,7 +226,7 @@ public class SettingsProfileTests : GameTest
 		Assert.Equal((0, 0, 0, 0, 0, 5, 100), (P.Unlock4, P.TotalCoins, P.TotalMeat, P.ProgressPoints, P.Ancillary2, P.Ancillary3, P.CannonBalls));
 	}
 
-	static GameObject GiftPrefab()
+	internal static GameObject GiftPrefab()
 	{
 		var gift = Prefab("Gift", typeof(Animation), typeof(BoxCollider), typeof(ParticleSystem), typeof(ImpactSounds), typeof(GiftBox));
 		var clip = new AnimationClip { name = "Open" };
@@ -239,23 +240,7 @@ public class SettingsProfileTests : GameTest
 		return gift;
 	}
 
-	static void Click() { Host.MouseDown(); Host.Step(); Host.MouseUp(); }
-
-	[Fact]
-	public void GiftFromEightHoursAwayOpensOnClickAndPaysFifty()
-	{
-		Saves.Profile(480);
-		Make<ProfileData>("ProfileData").Gift = GiftPrefab();
-		Host.Run(0.6f);
-		GameObject gift = GameObject.Find("Gift(Clone)");
-		gift.SendMessage("OnHover", true);
-		Click();
-		Assert.True(gift.animation.IsPlaying("Open"));
-		Host.Run(0.3f);
-		Assert.Equal((50, 0), (P.TotalCoins, P.HaveGift));
-		Assert.True(gift == null);
-		NoScriptErrors();
-	}
+	internal static void Click() { Host.MouseDown(); Host.Step(); Host.MouseUp(); }
 
 	[Fact]
 	public void GiftComesOnlyWhenDueAndOpensOnlyWhileHoveredAndOnce()

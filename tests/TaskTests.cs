@@ -63,6 +63,7 @@ public class TaskTests : GameTest
 		dialog.AddComponent<DialogueBox>().TextPane = Lab(dialog, "Text").gameObject;
 		ok = Child(dialog, "OKButton");
 		ok.AddComponent<UIButtonMessage>().functionName = "GenerateNewTask";
+		Make<UIButtonMessage>("NPC").functionName = "OfferTask";
 		var board = new GameObject("Panel_JobBoard");
 		jobs = new GameObject[3];
 		for (int i = 0; i < 3; i++)
@@ -157,13 +158,14 @@ public class TaskTests : GameTest
 	[Fact]
 	public void TheNpcTypesAnOfferAndItsOkButtonGivesATaskOnlyWhileNoneIsHeld()
 	{
-		Level(true);
+		Level(false);
 		Profile();
 		Host.Run(0.5f);
-		ok.GetComponent<UIButtonMessage>().target = th.gameObject; // as the scene wires it
+		Host.LevelLoader = n => Level(true);
+		Host.LoadLevel("HomeBase");
 		ok.SetActive(false);
 		Host.Seed(1);
-		pd.OfferTask();
+		GameObject.Find("NPC").SendMessage("OnClick");
 		Assert.True(dialog.animation.IsPlaying("Dialogue_Foldout"));
 		Assert.Same(pd.Hey, dialog.audio.clip);
 		Assert.True(dialog.audio.isPlaying);
@@ -180,6 +182,27 @@ public class TaskTests : GameTest
 		Host.Seed(6);
 		ok.SendMessage("OnClick");
 		Assert.Equal("A100 0 0 0 0 0", Goals(th));
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void GiftFromEightHoursAwayWaitsInHomeBaseOpensOnClickAndPaysFifty()
+	{
+		Saves.Profile(480);
+		Level(false);
+		Profile();
+		pd.Gift = SettingsProfileTests.GiftPrefab();
+		Host.Run(0.6f);
+		Host.LevelLoader = n => Level(true);
+		Host.LoadLevel("HomeBase");
+		Host.Run(0.6f);
+		GameObject gift = GameObject.Find("Gift(Clone)");
+		gift.SendMessage("OnHover", true);
+		SettingsProfileTests.Click();
+		Assert.True(gift.animation.IsPlaying("Open"));
+		Host.Run(0.3f);
+		Assert.Equal((50, 0), (TotalCoins, HaveGift));
+		Assert.True(gift == null);
 		NoScriptErrors();
 	}
 

@@ -1,5 +1,6 @@
 // Replacement for NGUI (widgets: UILabel, UISprite, UISlider, UIInput, UIPanel, UIButton, UIImageButton):
 // called members only, holding the state that the game's scripts set and read; nothing is drawn.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -23,7 +24,19 @@ public class UISprite : UIWidget
 
 public class UISlider : MonoBehaviour
 {
-	public float value;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	float position;
+	// A new value runs onChange.
+	public float value
+	{
+		get { return position; }
+		set
+		{
+			if (position == value) return;
+			position = value;
+			EventDelegate.Execute(onChange);
+		}
+	}
 	public float sliderValue { get { return value; } set { this.value = value; } }
 }
 
