@@ -228,8 +228,6 @@ public class Beast_Behavior : MonoBehaviour {
 	/// <summary>
 	/// Does nothing at zero health, so a dead beast is never revived; healing is capped at 100.
 	/// </summary>
-	void Regenerate(){ Regenerate(1); }
-
 	void Regenerate(int amount = 1)
 	{
 		if(Health > 0)
@@ -242,6 +240,8 @@ public class Beast_Behavior : MonoBehaviour {
 			RedrawHealth();
 		}
 	}
+
+	void Regenerate(){ Regenerate(1); }
 
 	void RedrawHealth()
 	{

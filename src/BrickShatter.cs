@@ -507,11 +507,11 @@ public class BrickShatter : MonoBehaviour {
 			}
 			if(VanishBlock && !AlreadyShattered){
 				AlreadyShattered=true;
-				// The plague burst also damages this block itself, since its own collider is
-				// inside the circle; AlreadyShattered stops the recursion.
+				// The plague burst damages the blocks around this one; it skips this block itself,
+				// whose collider is inside the circle, so it dies and scores once.
 				Collider2D[] BrickHits =  Physics2D.OverlapCircleAll(transform.position,0.5f);
 				foreach(Collider2D B in BrickHits){
-					if(B.gameObject.GetComponent<BrickShatter>()){
+					if(B.gameObject!=gameObject && B.gameObject.GetComponent<BrickShatter>()){
 						B.gameObject.GetComponent<BrickShatter>().ApplyDamage(3);
 						B.rigidbody2D.AddForceAtPosition(new Vector3(0,5,0),gameObject.transform.position);
 					}

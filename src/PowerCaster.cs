@@ -89,6 +89,7 @@ public class PowerCaster : MonoBehaviour {
 			Vector3 blockPosition = block.transform.position;
 			Quaternion blockRotation = block.transform.rotation;
 			if(block) {
+				ProfileData.CombatBricks.Remove(block);
 				Destroy(block);
 			}
 			// The necroblock takes the old block's place and joins CombatBricks so explosions can

@@ -344,13 +344,16 @@ public class BeastTests : GameTest
 	[Fact]
 	public void TheMeterTrailsTheHealthBar()
 	{
-		var meter = Make<BeastMeterAnimate>("Meter");
-		meter.HealthBar = new GameObject("Bar");
-		meter.transform.localScale = new Vector3(0.5f, 1, 1);
-		Host.Step(0.02f);
-		Assert.Equal(0.8f, meter.transform.localScale.x, 4);
-		meter.HealthBar.transform.localScale = Vector3.zero;
-		Host.Step(0.02f);
-		Assert.Equal(0.5f, meter.transform.localScale.x, 4);
+		var meter = new GameObject("BeastHealthBG", typeof(UISprite)).AddComponent<BeastMeterAnimate>();
+		UISprite trail = meter.GetComponent<UISprite>();
+		trail.width = 130;
+		meter.HealthBar = bar.gameObject;
+		Spawn().SendMessage("HurtEffect");
+		Assert.Equal(126, bar.width);
+		Host.Run(0.2f);
+		Assert.Equal(127, trail.width);
+		Host.Run(0.4f);
+		Assert.Equal(126, trail.width);
+		NoScriptErrors();
 	}
 }

@@ -220,6 +220,7 @@ public class BlockTests : FortressTest
 	[Fact]
 	public void PlagueBlockHitHardTurnsKinematicNeighboursOnceAndBurstsWhenItDies()
 	{
+		Tasks.TracksAnyBlockBreak = true; Tasks.AnyBlocksAmount = 5;
 		var kind = Brick("PlagueBrick", 0, 0, 7);
 		kind.VanishBlock = true; kind.ShatteredReplacement = null; // it bursts instead
 		Host.Prefab(kind.gameObject);
@@ -243,6 +244,7 @@ public class BlockTests : FortressTest
 		Assert.True(p == null && late);
 		Assert.Equal(new[] { 12, 12 }, new[] { late.BrickHealth, plague.BrickHealth });
 		Assert.Equal(1, N("PlagueBurst"));
+		Assert.Equal(new[] { 4, 10 }, new[] { Tasks.AnyBlocksAmount, ProfileData.DestructionDuringBattle });
 	}
 
 	[Fact]

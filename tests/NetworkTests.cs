@@ -291,13 +291,18 @@ public class NetworkTests : GameTest
 		Assert.Equal(40, Arg("ShowDamageForClient"));
 		Assert.Equal("-40/20", Numbers());
 		Assert.Same(nb.CrackedMaterial1, b.renderer.sharedMaterial);
+		Transform number = ((FloatingNumbers)Object.FindObjectOfType(typeof(FloatingNumbers))).transform;
+		float y = number.position.y;
 		Host.Run(0.2f);
+		Assert.True(number.position.y > y);
 		Hit(b, ball, 30);
 		Assert.Same(nb.CrackedMaterial2, b.renderer.sharedMaterial);
 		Assert.Equal(10 + 15 + 50, s.ServerPoints);
 		Assert.Equal(new[] { "UpdateScoreText", "MakeFragmentsForClient", "destroy Brick(Clone)" }, Sent()[^3..]);
 		Host.Step();
 		Assert.True(b == null && Active("Shards(Clone)"));
+		Host.Run(1.1f);
+		Assert.Equal("", Numbers());
 		NoScriptErrors();
 	}
 

@@ -63,12 +63,14 @@ public class PowerTests : FortressTest
 		ProfileData.AcidPowerAmount = 1;
 		PowerCaster c = Caster();
 		var blocks = new[] { Body("WoodBrick", 1, 0).gameObject, Body("StoneBrick", 3, 0).gameObject };
-		foreach (GameObject b in blocks) b.tag = "Block";
+		foreach (GameObject b in blocks) { b.tag = "Block"; ProfileData.CombatBricks.Add(b); }
 		c.CastNecroblock();
 		Spent(c, "AcidText");
 		Host.Step();
 		Assert.True(blocks[0] == null ^ blocks[1] == null);
-		GameObject necro = Assert.Single(ProfileData.CombatBricks);
+		Assert.Equal(2, ProfileData.CombatBricks.Count);
+		Assert.True(ProfileData.CombatBricks[0]); // the block left standing
+		GameObject necro = ProfileData.CombatBricks[1];
 		Assert.True(necro.GetComponent<BrickShatter>().Necroblock);
 		Assert.Equal(blocks[0] ? 3 : 1, necro.transform.position.x);
 	}
