@@ -23,8 +23,12 @@ static class Program
 		Host.LevelLoader = level => Debug.Log("Loaded level " + level);
 		Host.Run(6f);
 
-		string saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blasted Fortress");
-		Console.WriteLine("Save folder: " + saves);
-		foreach (string file in Directory.GetFiles(saves)) Console.WriteLine("  " + Path.GetFileName(file));
+		// The save folder: the folder under ApplicationData that holds the game's Settings.bfs.
+		foreach (string saves in Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)))
+		{
+			if (!File.Exists(Path.Combine(saves, "Settings.bfs"))) continue;
+			Console.WriteLine("Save folder: " + saves);
+			foreach (string file in Directory.GetFiles(saves)) Console.WriteLine("  " + Path.GetFileName(file));
+		}
 	}
 }

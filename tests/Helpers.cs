@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
 {
 	static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
 	readonly string userFolder;
+	static string saveFolderName;
 
 	protected GameTest()
 	{
@@ -26,6 +27,7 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(userFolder, ".config"));
 		Host.Reset();
 		ResetStatics();
+		if (saveFolderName == null) saveFolderName = FindSaveFolderName();
 		UITooltip.shownText = null;
 		Host.Levels("Boot", "LanviRexLogo", "MainMenu", "HomeBase", "Battlefield", "Tutorial", "TutorialBattlefield", "Vault", "SlotMachineGame", "BattlefieldMultiplayer", "Oracle");
 	}
@@ -37,7 +39,21 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>The game's save folder under ApplicationData.</summary>
-	public static string SaveFolder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Blasted Fortress"); } }
+	public static string SaveFolder { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), saveFolderName); } }
+
+	// The save folder's name, once a run: the folder under ApplicationData that holds the Settings.bfs
+	// that the game's settings loader writes. The folder goes again, and the level and statics are reset.
+	static string FindSaveFolderName()
+	{
+		new GameObject("SettingsManager").AddComponent<SaveLoadSettings>();
+		Host.Step();
+		string settings = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Settings.bfs", SearchOption.AllDirectories)[0];
+		string folder = Path.GetDirectoryName(settings);
+		Directory.Delete(folder, true);
+		Host.Reset();
+		ResetStatics();
+		return Path.GetFileName(folder);
+	}
 
 	static void ResetStatics()
 	{
