@@ -83,5 +83,7 @@ public abstract class GameTest : IDisposable
 	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 	/// <summary>A prefab: kept outside the level until Instantiate copies it in.</summary>
 	protected static GameObject Prefab(string name, params Type[] components) { return Host.Prefab(new GameObject(name, components)); }
+	/// <summary>A mouse click: the button held for one frame, then let go.</summary>
+	protected static void Press() { Host.MouseDown(); Host.Step(); Host.MouseUp(); }
 	protected static void NoScriptErrors() { Assert.Empty(Host.Exceptions); }
 }

@@ -8,7 +8,6 @@ public class HomeBaseGuiTests : GameTest
 {
 	static void Click(Component c) { c.SendMessage("OnClick"); }
 	static bool On(string name) { return GameObject.Find(name) != null; }
-	static void Press() { Host.MouseDown(); Host.Step(); Host.MouseUp(); }
 	static int[] Mods() { return new[] { P.CannonExplosionModifier, P.CannonFireModifier, P.CannonAcidModifier, P.ProgressPoints }; }
 	static GameObject Tip()
 	{

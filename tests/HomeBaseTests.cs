@@ -13,7 +13,6 @@ public class HomeBaseTests : GameTest
 	static int Count(string n) { return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == n); }
 	static Material Mat() { return new Material((Shader)null); }
 	static void Shift(Action a) { Host.Press(KeyCode.LeftShift); a(); Host.Release(KeyCode.LeftShift); }
-	static void Click() { Host.MouseDown(); Host.Step(); Host.MouseUp(); }
 	static void Hover(Component c, bool on) { c.SendMessage("OnHover", on); }
 	static T Noisy<T>(string n) where T : Component
 	{
@@ -76,7 +75,7 @@ public class HomeBaseTests : GameTest
 		Assert.Equal("11", Text("Text_CB" + n));
 		Spent();
 		Give(11 * c, 11 * o, 11 * s);
-		Shift(Click); Click(); Click();
+		Shift(Press); Press(); Press();
 		Assert.Equal(22, (int)typeof(P).GetField(stock).GetValue(null));
 		Spent();
 	}
@@ -88,8 +87,8 @@ public class HomeBaseTests : GameTest
 		BuyButton(2, 1, 1, 1);
 		foreach (var r in new[] { new[] { 1, 1, 0 }, new[] { 1, 0, 1 }, new[] { 0, 1, 1 } })
 		{
-			Give(r[0], r[1], r[2]); w.BuyAmmo3(); Click();
-			Give(r[0] * 10, r[1] * 10, r[2] * 10); Shift(w.BuyAmmo3); Shift(Click);
+			Give(r[0], r[1], r[2]); w.BuyAmmo3(); Press();
+			Give(r[0] * 10, r[1] * 10, r[2] * 10); Shift(w.BuyAmmo3); Shift(Press);
 			Assert.Equal(0, P.SpikeBalls);
 		}
 	}
@@ -179,11 +178,11 @@ public class HomeBaseTests : GameTest
 		Give(40, 12, 40);
 		var b = BuyButton(3, 2, 1, 3);
 		Assert.Equal("2 1 3 Hot", Sign());
-		Click(); Shift(Click);
+		Press(); Shift(Press);
 		Assert.Equal(11, P.MagmaBalls);
 		Host.MouseExit(b.gameObject);
 		Assert.Equal("   ", Sign());
-		Click();
+		Press();
 		Assert.Equal(new[] { 18, 1, 7 }, Have());
 		NoScriptErrors();
 	}
@@ -230,10 +229,10 @@ public class HomeBaseTests : GameTest
 		Assert.Equal(15, Count(Coin));
 		Assert.Null(GameObject.Find("Tooltip"));
 		Hover(x, true); Hover(x, false);
-		Click(); Host.Run(.2f);
+		Press(); Host.Run(.2f);
 		Hover(x, true);
 		Assert.Same(x.GlowTex_Selected, x.Glows[0].renderer.material);
-		Click(); Host.Run(.2f);
+		Press(); Host.Run(.2f);
 		Assert.Equal("HomeBase", Application.loadedLevelName);
 		NoScriptErrors();
 	}
@@ -373,9 +372,9 @@ public class HomeBaseTests : GameTest
 		plant.gameObject.AddComponent<BoxCollider>();
 		plant.MyCropPatch = patch.gameObject; plant.SnapNoise = AudioClip.Create("snap", 1);
 		Host.Step();
-		Hover(plant, true); Hover(plant, false); Click();
+		Hover(plant, true); Hover(plant, false); Press();
 		Assert.Equal(0, P.ProgressPoints);
-		Hover(plant, true); Click();
+		Hover(plant, true); Press();
 		Assert.Equal(1, P.ProgressPoints);
 		Assert.Equal(0, P.PlotProgress[4]);
 		Assert.True(patch.CanAddMeat);

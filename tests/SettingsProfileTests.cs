@@ -240,8 +240,6 @@ public class SettingsProfileTests : GameTest
 		return gift;
 	}
 
-	internal static void Click() { Host.MouseDown(); Host.Step(); Host.MouseUp(); }
-
 	[Fact]
 	public void GiftComesOnlyWhenDueAndOpensOnlyWhileHoveredAndOnce()
 	{
@@ -250,15 +248,15 @@ public class SettingsProfileTests : GameTest
 		Assert.Null(GameObject.Find("Gift(Clone)"));
 		var gift = (GameObject)UnityEngine.Object.Instantiate(GiftPrefab());
 		Host.Step();
-		Click();
+		Press();
 		gift.SendMessage("OnHover", true);
 		gift.SendMessage("OnHover", false);
-		Click();
+		Press();
 		Assert.False(gift.animation.isPlaying);
 		gift.SendMessage("OnHover", true);
-		Click();
+		Press();
 		Host.Run(0.2f);
-		Click();
+		Press();
 		Assert.InRange(gift.animation["Open"].time, 0.6f, 0.8f);
 		Host.Run(0.1f);
 		Assert.Equal(50, P.TotalCoins);

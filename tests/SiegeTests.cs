@@ -273,7 +273,7 @@ public class SiegeTests : GameTest
 		Assert.Equal(4, PD.ClusterBalls);
 		PD.Unlock1 = 1; Tap(KeyCode.Alpha3);
 		Assert.Equal("ItemSlot3", cannon.SelectedBallPane.name);
-		Host.MouseDown(); Host.Step(); Host.MouseUp();
+		Press();
 		Assert.Equal("ItemSlot3", cannon.SelectedBallPane.name);
 		Host.MouseEnter(GameObject.Find("ItemSlot6")); Host.MouseDown(); Host.Step();
 		Assert.Equal("MagnetBall", cannon.NextCannonball.name);

@@ -198,7 +198,7 @@ public class TaskTests : GameTest
 		Host.Run(0.6f);
 		GameObject gift = GameObject.Find("Gift(Clone)");
 		gift.SendMessage("OnHover", true);
-		SettingsProfileTests.Click();
+		Press();
 		Assert.True(gift.animation.IsPlaying("Open"));
 		Host.Run(0.3f);
 		Assert.Equal((50, 0), (TotalCoins, HaveGift));
