@@ -22,7 +22,7 @@ public class BeastMeterAnimate : MonoBehaviour {
 			{
 				MeterWidth += 15.0f * Time.deltaTime;
 			}
-			if(MeterWidth > HealthBar.GetComponent<UISprite>().width)
+			else if(MeterWidth > HealthBar.GetComponent<UISprite>().width)
 			{
 				MeterWidth -= 15.0f * Time.deltaTime;
 			}

@@ -258,8 +258,8 @@ public class Beast_Behavior : MonoBehaviour {
 			Health = 0;
 		}
 
-		// Death can start more than once if damage keeps landing after health reaches zero.
-		if(Health <= 0)
+		// Death starts once; damage landing after that finds the beast already dying.
+		if(Health <= 0 && !Dying)
 		{
 			StartCoroutine("Death");
 		}
@@ -414,6 +414,8 @@ public class Beast_Behavior : MonoBehaviour {
 		CancelInvoke("ThrowRock");
 		CancelInvoke("FindRock");
 		CancelInvoke("Roar");
+		// ThrowRock is cancelled, so the fetch window closes here.
+		Vulnerable = false;
 		Invoke("Think", 1.5f);
 
 		if(Health > 0)
@@ -423,7 +425,7 @@ public class Beast_Behavior : MonoBehaviour {
 			GetComponent<ImpactSounds>().MakeCustomNoise(Hurt1, 4.0f);
 		}
 	
-		if(Health <= 0)
+		if(Health <= 0 && !Dying)
 		{
 			CancelInvoke("Think");
 			StartCoroutine("Death");

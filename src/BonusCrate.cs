@@ -10,6 +10,7 @@ public class BonusCrate : MonoBehaviour
 	public GameObject CoinsItem;
 	public GameObject OreItem;
 	public GameObject StoneItem;
+	bool Squeezed;
 
 	// Use this for initialization
 	void Start () 
@@ -19,9 +20,12 @@ public class BonusCrate : MonoBehaviour
 
 	void OnCollisionEnter2D (Collision2D col)
 	{
-		// Every collision starts another Squeeze, so several hits within the half second can queue
-		// repeated sounds and spawns.
-		StartCoroutine("Squeeze");
+		// Only the first collision starts Squeeze, so the resources are given once.
+		if(!Squeezed)
+		{
+			Squeezed = true;
+			StartCoroutine("Squeeze");
+		}
 	}
 	
 	IEnumerator Squeeze()

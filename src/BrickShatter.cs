@@ -327,10 +327,9 @@ public class BrickShatter : MonoBehaviour {
 				if(!RocketBlock && !VanishBlock){
 				StartCoroutine("Acid");
 				}
-				// Acid burst needs the product of the velocity components above 1, so a purely
-				// horizontal or vertical impact never explodes, and opposite-sign components give
-				// a negative product.
-				if(col.relativeVelocity.x*col.relativeVelocity.y>1f){
+				// Acid burst needs the size of the product of the velocity components above 1, so a
+				// purely horizontal or vertical impact never explodes, whatever the signs.
+				if(Mathf.Abs(col.relativeVelocity.x*col.relativeVelocity.y)>1f){
 					ExplodeAcid(col.contacts[0].point);
 				}
 			} 

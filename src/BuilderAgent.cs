@@ -134,6 +134,7 @@ public class BuilderAgent : MonoBehaviour
 					}
 					if (Line.Substring(i, 1) == "C") {
 						Instantiate (Crate, SpawnPoint, Quaternion.Euler (new Vector3 (0, 0, 0)));
+						ProfileData.CratesLeft++;
 					}
 					if (Line.Substring(i, 1) == "H") {
 						Instantiate (Chandelier, SpawnPoint, Quaternion.Euler (new Vector3 (0, 0, 0)));
@@ -183,7 +184,6 @@ public class BuilderAgent : MonoBehaviour
 					}
 					if (Line.Substring(i, 1) == "C") {
 						Instantiate (Crate, SpawnPoint, Quaternion.Euler (new Vector3 (0, 0, 0)));
-						// Crates raise CratesLeft only in this branch, not in the first row.
 						ProfileData.CratesLeft++;
 					}
 					if (Line.Substring(i, 1) == "R") {

@@ -18,4 +18,9 @@ public class CameraCube : MonoBehaviour {
 	{
 	
 	}
+	
+	void OnDestroy ()
+	{
+		mycam.Stop();
+	}
 }

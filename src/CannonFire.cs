@@ -100,6 +100,7 @@ public class CannonFire : MonoBehaviour {
 		// Acid slows charging to 75% for 5 seconds; charge speed is multiplied by this in Update.
 		ChargeSpeedMultiplier = 0.75f;
 		
+		CancelInvoke ("SlowRecovery");
 		Invoke ("SlowRecovery", 5);
 	}
 	
@@ -301,7 +302,8 @@ public class CannonFire : MonoBehaviour {
 		}
 		
 		
-		// Pressing both directions at once fades the crank sound.
+		// Pressing both directions at once fades the crank sound: this takes back what both turns
+		// added and fades it by 5 a second.
 		if (Input.GetKey ("d") || Input.GetKey("s"))
 		{
 			
@@ -309,7 +311,7 @@ public class CannonFire : MonoBehaviour {
 			{
 				if (!Frozen)
 				{
-					CrankNoise.volume-=5*Time.deltaTime;
+					CrankNoise.volume-=15*Time.deltaTime;
 				}
 			}
 		}

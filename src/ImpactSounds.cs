@@ -28,9 +28,8 @@ public class ImpactSounds : MonoBehaviour {
 		if(col.relativeVelocity.magnitude > 2 && PossibleAudioEffects.Length > 0)
 		{
 			newsound = (GameObject)Instantiate(LooseSound, transform.position, transform.rotation);
-			// The cast truncates toward zero, so the range -0.49..Length gives indices
-			// 0..Length-1.
-			newsound.audio.clip = PossibleAudioEffects[(int)Random.Range(-0.49f, PossibleAudioEffects.Length)];
+			// The int range excludes Length, so it gives indices 0..Length-1.
+			newsound.audio.clip = PossibleAudioEffects[Random.Range(0, PossibleAudioEffects.Length)];
 			newsound.audio.pitch = Random.Range(0.9f, 1.1f);
 			newsound.audio.volume = Volume;
 			newsound.audio.Play();

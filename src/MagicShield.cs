@@ -39,6 +39,10 @@ public class MagicShield : MonoBehaviour
 			{
 				this.ShieldUp = true;
 			}
+			else
+			{
+				this.ShieldUp = false;
+			}
 		} else {
 			this.ShieldUp = false;
 		}

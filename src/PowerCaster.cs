@@ -80,11 +80,10 @@ public class PowerCaster : MonoBehaviour {
 	}
 	
 	public void CastNecroblock(){
-		if(ProfileData.AcidPowerAmount > 0) {
+		// With no object tagged Block there is nothing to replace, so no charge is spent.
+		if(ProfileData.AcidPowerAmount > 0 && GameObject.FindGameObjectsWithTag("Block").Length > 0) {
 			StartCoroutine("WitchDoctorAnimate");
 			ProfileData.AcidPowerAmount--;
-			// Throws when no object is tagged Block, because Random.Range(0,0) returns 0 on an
-			// empty array.
 			GameObject block = PickRandomBlock();
 			Vector3 blockPosition = block.transform.position;
 			Quaternion blockRotation = block.transform.rotation;

@@ -162,6 +162,7 @@ public class ResourceBlock : MonoBehaviour {
 	/// </summary>
 	IEnumerator Squeeze()
 	{
+		CanBeHit = false;
 		audio.Play();
 		Destroy(MyHealthBar);
 		yield return new WaitForSeconds(0.5f);

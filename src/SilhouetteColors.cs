@@ -32,42 +32,42 @@ public class SilhouetteColors : MonoBehaviour {
 			{
 				// The limit is checked before stepping, so a channel can pass 0.8 or 0.1 by up to
 				// one frame's step.
-				mymat.SetColor ("_Color", mymat.GetColor ("_Color") + new Color(0.2f * Time.deltaTime, 0, 0));
+				mymat.SetColor ("_Color", mymat.GetColor ("_Color") + new Color(0.2f * Time.deltaTime, 0, 0, 0));
 			}
 		}
 		if (ColorMode == 2)
 		{
 			if (mymat.GetColor ("_Color").r > 0.1f)
 			{
-				mymat.SetColor ("_Color", mymat.GetColor ("_Color") - new Color(0.2f * Time.deltaTime, 0, 0));
+				mymat.SetColor ("_Color", mymat.GetColor ("_Color") - new Color(0.2f * Time.deltaTime, 0, 0, 0));
 			}
 		}
 		if (ColorMode == 3)
 		{
 			if (mymat.GetColor ("_Color").g < 0.8f)
 			{
-				mymat.SetColor ("_Color", mymat.GetColor ("_Color") + new Color(0, 0.2f * Time.deltaTime, 0));
+				mymat.SetColor ("_Color", mymat.GetColor ("_Color") + new Color(0, 0.2f * Time.deltaTime, 0, 0));
 			}
 		}
 		if (ColorMode == 4)
 		{
 			if (mymat.GetColor ("_Color").g > 0.1f)
 			{
-				mymat.SetColor ("_Color", mymat.GetColor ("_Color") - new Color(0, 0.2f * Time.deltaTime, 0));
+				mymat.SetColor ("_Color", mymat.GetColor ("_Color") - new Color(0, 0.2f * Time.deltaTime, 0, 0));
 			}
 		}
 		if (ColorMode == 5)
 		{
 			if (mymat.GetColor ("_Color").b < 0.8f)
 			{
-				mymat.SetColor ("_Color", mymat.GetColor ("_Color") + new Color(0, 0, 0.2f * Time.deltaTime));
+				mymat.SetColor ("_Color", mymat.GetColor ("_Color") + new Color(0, 0, 0.2f * Time.deltaTime, 0));
 			}
 		}
 		if (ColorMode == 6)
 		{
 			if (mymat.GetColor ("_Color").b > 0.1f)
 			{
-				mymat.SetColor ("_Color", mymat.GetColor ("_Color") - new Color(0, 0, 0.2f * Time.deltaTime));
+				mymat.SetColor ("_Color", mymat.GetColor ("_Color") - new Color(0, 0, 0.2f * Time.deltaTime, 0));
 			}
 		}
 		

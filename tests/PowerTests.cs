@@ -62,6 +62,8 @@ public class PowerTests : FortressTest
 	{
 		ProfileData.AcidPowerAmount = 1;
 		PowerCaster c = Caster();
+		c.CastNecroblock();
+		Assert.Equal(1, ProfileData.AcidPowerAmount);
 		var blocks = new[] { Body("WoodBrick", 1, 0).gameObject, Body("StoneBrick", 3, 0).gameObject };
 		foreach (GameObject b in blocks) { b.tag = "Block"; ProfileData.CombatBricks.Add(b); }
 		c.CastNecroblock();

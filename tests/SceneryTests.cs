@@ -143,6 +143,7 @@ public class SceneryTests : GameTest
 		Color c = shared.GetColor("_Color");
 		Assert.NotEqual(new Color(0.5f, 0.5f, 0.5f), c);
 		Assert.All(new[] { c.r, c.g, c.b }, v => Assert.InRange(v, 0.08f, 0.82f));
+		Assert.Equal(1f, c.a);
 		NoScriptErrors();
 	}
 
@@ -296,8 +297,9 @@ public class SceneryTests : GameTest
 		Assert.InRange(fg.transform.localScale.x, 57f, 63f);
 		Host.Run(8f, 0.05f);
 		Assert.False(fg.activeSelf || bg.activeSelf);
-		cannon.Frozen = true;
 		Host.Press(KeyCode.Tab);
+		Host.Run(0.2f, 0.05f);
+		cannon.Frozen = true;
 		Host.Run(0.5f, 0.05f);
 		Assert.False(shield.renderer.enabled);
 		NoScriptErrors();

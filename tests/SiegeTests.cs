@@ -128,7 +128,7 @@ public class SiegeTests : GameTest
 		agent.BuildingWidth = 3; PD.DifficultyMultiplier = 1.5f;
 		Host.Step();
 		Assert.Equal("Break 2 Resource Crates", Text("MapCrates_Text"));
-		Assert.Equal(1, PD.CratesLeft);
+		Assert.Equal(2, PD.CratesLeft);
 		var bricks = PD.CombatBricks;
 		Assert.Equal(new[] { new Vector3(1, 10.25f, 0), new Vector3(2, 10.25f, 0), new Vector3(1, 9.25f, 0) }, bricks.Select(b => b.transform.position));
 		Assert.All(bricks, b => Assert.Equal(new[] { 37, 37 }, new[] { b.GetComponent<BrickShatter>().MaxHealth, b.GetComponent<BrickShatter>().BrickHealth }));

@@ -124,6 +124,7 @@ namespace UnityEngine
 	{
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class GUIStyle { }
