@@ -212,6 +212,12 @@ public class GUIFunctions : MonoBehaviour
 		
 		// There is no upper cap on these power counts, unlike AddSkullPower and AddNecroPower,
 		// which stop at 999.
+		if(AddExplodePower == true && ProfileData.ProgressPoints >= 3)
+		{
+			ProfileData.ExplosionPowerAmount++;
+			ProfileData.ProgressPoints-=3;
+		}
+		
 		if(AddFirePower == true && ProfileData.ProgressPoints >= 3)
 		{
 			ProfileData.FirePowerAmount++;

@@ -67,8 +67,11 @@ public class MenuController : MonoBehaviour
 		if(CantHost == false)
 		{
 			// Hosts on port 35000 for up to 2 connections. NAT is used only when no public address
-			// is available.
-			Network.InitializeServer( 2, 35000, !Network.HavePublicAddress() );
+			// is available. If the server can't start, the menu stays.
+			if(Network.InitializeServer( 2, 35000, !Network.HavePublicAddress() ) != NetworkConnectionError.NoError)
+			{
+				return;
+			}
 			GameObject.Find ("Transition").GetComponent<TransitionFade>().LevelToLoad = "BattlefieldMultiplayer";
 			GameObject.Find ("Transition").GetComponent<TransitionFade>().FadeInNow = false;
 			GameObject.Find ("Transition").GetComponent<TransitionFade>().FadeOut();

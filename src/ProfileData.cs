@@ -446,30 +446,35 @@ public class ProfileData : MonoBehaviour {
 		PlotProgress[3]=Convert.ToInt32(DataLines[25]);
 		PlotProgress[4]=Convert.ToInt32(DataLines[26]);
 		PlotProgress[5]=Convert.ToInt32(DataLines[27]);
-		PlotProgress[6]=Convert.ToInt32(DataLines[69]);
-		PlotProgress[7]=Convert.ToInt32(DataLines[70]);
-		PlotProgress[8]=Convert.ToInt32(DataLines[71]);
-		PlotProgress[9]=Convert.ToInt32(DataLines[72]);
-		PlotProgress[10]=Convert.ToInt32(DataLines[73]);
-		PlotProgress[11]=Convert.ToInt32(DataLines[74]);
-		PlotProgress[12]=Convert.ToInt32(DataLines[75]);
-		PlotProgress[13]=Convert.ToInt32(DataLines[76]);
-		PlotProgress[14]=Convert.ToInt32(DataLines[77]);
+		// Older, shorter saves end before the later plots' lines, which then keep their values.
+		if (DataLines.Length>86){
+			PlotProgress[6]=Convert.ToInt32(DataLines[69]);
+			PlotProgress[7]=Convert.ToInt32(DataLines[70]);
+			PlotProgress[8]=Convert.ToInt32(DataLines[71]);
+			PlotProgress[9]=Convert.ToInt32(DataLines[72]);
+			PlotProgress[10]=Convert.ToInt32(DataLines[73]);
+			PlotProgress[11]=Convert.ToInt32(DataLines[74]);
+			PlotProgress[12]=Convert.ToInt32(DataLines[75]);
+			PlotProgress[13]=Convert.ToInt32(DataLines[76]);
+			PlotProgress[14]=Convert.ToInt32(DataLines[77]);
+		}
 		PlotTimeLeft[0]=Convert.ToInt32(DataLines[28]);
 		PlotTimeLeft[1]=Convert.ToInt32(DataLines[29]);
 		PlotTimeLeft[2]=Convert.ToInt32(DataLines[30]);
 		PlotTimeLeft[3]=Convert.ToInt32(DataLines[31]);
 		PlotTimeLeft[4]=Convert.ToInt32(DataLines[32]);
 		PlotTimeLeft[5]=Convert.ToInt32(DataLines[33]);
-		PlotTimeLeft[6]=Convert.ToInt32(DataLines[78]);
-		PlotTimeLeft[7]=Convert.ToInt32(DataLines[79]);
-		PlotTimeLeft[8]=Convert.ToInt32(DataLines[80]);
-		PlotTimeLeft[9]=Convert.ToInt32(DataLines[81]);
-		PlotTimeLeft[10]=Convert.ToInt32(DataLines[82]);
-		PlotTimeLeft[11]=Convert.ToInt32(DataLines[83]);
-		PlotTimeLeft[12]=Convert.ToInt32(DataLines[84]);
-		PlotTimeLeft[13]=Convert.ToInt32(DataLines[85]);
-		PlotTimeLeft[14]=Convert.ToInt32(DataLines[86]);
+		if (DataLines.Length>86){
+			PlotTimeLeft[6]=Convert.ToInt32(DataLines[78]);
+			PlotTimeLeft[7]=Convert.ToInt32(DataLines[79]);
+			PlotTimeLeft[8]=Convert.ToInt32(DataLines[80]);
+			PlotTimeLeft[9]=Convert.ToInt32(DataLines[81]);
+			PlotTimeLeft[10]=Convert.ToInt32(DataLines[82]);
+			PlotTimeLeft[11]=Convert.ToInt32(DataLines[83]);
+			PlotTimeLeft[12]=Convert.ToInt32(DataLines[84]);
+			PlotTimeLeft[13]=Convert.ToInt32(DataLines[85]);
+			PlotTimeLeft[14]=Convert.ToInt32(DataLines[86]);
+		}
 		ExplosionPowerAmount=Convert.ToInt32(DataLines[37]);
 		FirePowerAmount=Convert.ToInt32(DataLines[38]);
 		AcidPowerAmount=Convert.ToInt32(DataLines[39]);

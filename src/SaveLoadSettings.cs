@@ -149,9 +149,7 @@ public class SaveLoadSettings : MonoBehaviour {
 		StreamReader sr = new StreamReader(SavePath + "/Blasted Fortress/Controls.bfs");
 		string controlsettings = sr.ReadToEnd();
 		sr.Close();
-		// As with settings, the '\n' stays at the start of lines 1 to 3, so those key names begin
-		// with a newline.
-		string[] lines = controlsettings.Split("\r\n"[0]);
+		string[] lines = controlsettings.Split(new string[] {"\r\n"}, StringSplitOptions.None);
 		
 		AimUp = lines[0];
 		AimDown = lines[1];

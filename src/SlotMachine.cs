@@ -15,8 +15,7 @@ public class SlotMachine : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Numbers = new int[Blocks.Length];
-		// StartNewRound takes no parameter; the 3f is passed to a coroutine that does not use it.
-		StartCoroutine("StartNewRound", 3f);
+		StartCoroutine("StartNewRound");
 		InvokeRepeating("TurnBlocks", 1, 1);
 		LockBlocks();
 	}

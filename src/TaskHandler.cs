@@ -572,22 +572,23 @@ public class TaskHandler : MonoBehaviour {
 	}
 	
 		public void Event_IgniteBlocks(){
-		// The last ignition only brings the count to zero. Finish runs on the next ignition event
-		// after that.
+		// Finish runs on the ignition that brings the count to zero.
 		if(TracksIgnitions && IgnitionsAmount > 0){
 			IgnitionsAmount -= 1;
 			UpdateStatus();
-		}else if(TracksIgnitions && IgnitionsAmount <= 0){
+		}
+		if(TracksIgnitions && IgnitionsAmount <= 0){
 		Finish();
 		}
 	}
 	
 		public void Event_FireTicks(){
-		// As with ignitions, completion happens on the tick after the count reaches zero.
+		// As with ignitions, completion happens on the tick that brings the count to zero.
 		if(TracksFireTicks && FireTicksAmount > 0){
 			FireTicksAmount -= 1;
 			UpdateStatus();
-		}else if(TracksFireTicks && FireTicksAmount <= 0){
+		}
+		if(TracksFireTicks && FireTicksAmount <= 0){
 		Finish();
 		}
 	}

@@ -100,6 +100,8 @@ public class TooltipShower : MonoBehaviour {
 	
 		// Every part is switched on first, then any part whose text is empty is hidden again.
 		ToolTip.SetActive(true);
+		// Labels under a tooltip that was hidden at Start can only be found once it shows.
+		Start();
 		if(ToolTextPrimary)
 		ToolTextPrimary.SetActive(true);
 		
@@ -113,32 +115,34 @@ public class TooltipShower : MonoBehaviour {
 		ToolTextDescriptiveBG.SetActive(true);
 		
 		// A null text is not equal to string.Empty, so it takes this branch rather than hiding the
-		// label.
-		if(PrimaryText != string.Empty)
+		// label. A label another tooltip hid before this one found it stays unfound and is skipped.
+		if(PrimaryText != string.Empty && ToolTextPrimary)
 		{
 			ToolTextPrimary.GetComponent<UILabel>().text = PrimaryText;
 		}
-		else
+		else if(ToolTextPrimary)
 		{
 			ToolTextPrimary.SetActive(false);
 		}
 		
-		if(SecondaryText != string.Empty)
+		if(SecondaryText != string.Empty && ToolTextSecondary)
 		{
 			ToolTextSecondary.GetComponent<UILabel>().text = SecondaryText;
 		}
-		else
+		else if(ToolTextSecondary)
 		{
 			ToolTextSecondary.SetActive(false);
 		}
 		
-		if(DescriptiveText != string.Empty)
+		if(DescriptiveText != string.Empty && ToolTextDescriptive)
 		{
 			ToolTextDescriptive.GetComponent<UILabel>().text = DescriptiveText;
 		}
 		else
 		{
+			if(ToolTextDescriptive)
 			ToolTextDescriptive.SetActive(false);
+			if(ToolTextDescriptiveBG)
 			ToolTextDescriptiveBG.SetActive(false);
 		}
 	}

@@ -81,7 +81,8 @@ public class TransitionFade : MonoBehaviour {
 				// The last step can push alpha just below 0 before the fade stops.
 				renderer.material.SetColor("_TintColor", MyColor -= new Color(0,0,0, FadeSpeed * Time.deltaTime));
 			}
-			else
+			// The fade-in ends once the tint is clear, the volume is back and the interface shows.
+			else if(AudioListener.volume >= GameObject.Find ("SettingsManager").GetComponent<SaveLoadSettings>().MasterVolume && (!this.UIRoot || this.UIRoot.GetComponent<UIPanel>().alpha >= 1))
 			{
 				FadeInNow = false;
 			}
@@ -148,6 +149,7 @@ public class TransitionFade : MonoBehaviour {
 	
 	
 	public void FadeOut (){
+		FadeInNow = false;
 		FadeOutNow = true;
 	}
 }

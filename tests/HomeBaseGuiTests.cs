@@ -394,6 +394,11 @@ public class HomeBaseGuiTests : GameTest
 		Assert.False(On("DescriptiveToolText") || On("TooltipBG"));
 		Host.MouseExit(t.gameObject);
 		Assert.False(tip.activeSelf);
+		var late = Make<TooltipShower>("Late");
+		late.ToolTip = tip; late.PrimaryText = "Late";
+		Host.Step();
+		late.ShowToolTip();
+		Assert.Equal("Late", Text("PrimaryToolText"));
 	}
 
 	[Fact]

@@ -93,6 +93,7 @@ public class MenuTests : GameTest
 		Assert.True(AudioListener.volume <= 0 && Ui() <= 0);
 		Host.Run(2.1f);
 		Assert.Equal("HomeBase", Application.loadedLevelName);
+		fade.FadeSpeed = 1; // the tint clears in a second, the volume takes three
 		Host.Run(4.2f);
 		Assert.True(Tint(fade) <= 0);
 		Assert.InRange(AudioListener.volume, 0.3f, 0.302f);

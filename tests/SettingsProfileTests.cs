@@ -42,8 +42,7 @@ public class SettingsProfileTests : GameTest
 		Assert.Equal((8, AnisotropicFiltering.Disable, 0, 0.25f, true), (QualitySettings.antiAliasing, QualitySettings.anisotropicFiltering, QualitySettings.vSyncCount, s.MasterVolume, Screen.fullScreen));
 		Assert.Null(SaveLoadSettings.AimUp);
 		s.LoadControlSettings();
-		// As written, the split on '\r' leaves the '\n' in front of lines 1 to 3.
-		Assert.Equal(new[] { "W", "\nS", "\nE", "\nQ" }, new[] { SaveLoadSettings.AimUp, SaveLoadSettings.AimDown, SaveLoadSettings.Fire, SaveLoadSettings.Shield });
+		Assert.Equal(new[] { "W", "S", "E", "Q" }, new[] { SaveLoadSettings.AimUp, SaveLoadSettings.AimDown, SaveLoadSettings.Fire, SaveLoadSettings.Shield });
 		NoScriptErrors();
 	}
 
@@ -151,9 +150,13 @@ public class SettingsProfileTests : GameTest
 	public void ReturningPlayerGetsSavedValuesAndIsPaidForTenHoursAway()
 	{
 		Saves.Profile(600, 6, 5, 7, 1000, 13, 3, 14, 42, 20, 1, 42, 7, 63, 9, 68, "x", 86, 4);
-		Make<ProfileData>("ProfileData");
+		var profile = Make<ProfileData>("ProfileData");
 		Host.Step();
 		Assert.Equal((42, 1, 9, "x", 4), (P.CannonBalls, P.Unlock2, P.Ancillary20, P.ExtraString5, P.PlotTimeLeft[14]));
+		// An older save of 44 lines loads too, and the later plots keep their values.
+		File.WriteAllText(Saves.File("Profile.bfp"), Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("\r\n", Saves.Saved()[..44]))));
+		profile.LoadProfileData();
+		Assert.Equal((42, 4), (P.CannonBalls, P.PlotTimeLeft[14]));
 		Assert.Equal((605, 400, 4, 1), (P.TotalCoins, P.TotalMeat, P.ProgressPoints, P.HaveGift));
 		Assert.InRange(P.OrePerGold, 2, 5);
 		NoScriptErrors();

@@ -387,18 +387,14 @@ public class TaskTests : GameTest
 	}
 
 	[Fact]
-	public void FireTasksFinishOnTheEventAfterTheGoalAndALossPutsAStreakBackToThree()
+	public void FireTasksFinishOnTheEventThatMeetsTheGoalAndALossPutsAStreakBackToThree()
 	{
 		Home();
 		Take(t => { t.TracksIgnitions = true; t.IgnitionsAmount = 1; });
 		th.Event_IgniteBlocks();
-		Assert.Equal("-Set 0 blocks on fire", Status);
-		th.Event_IgniteBlocks();
 		Assert.Equal("COMPLETE!", Status);
 		Host.Run(2.1f);
 		Take(t => { t.TracksFireTicks = true; t.FireTicksAmount = 1; });
-		th.Event_FireTicks();
-		Assert.Equal("-Cause 0 fire ticks", Status);
 		th.Event_FireTicks();
 		Assert.Equal("COMPLETE!", Status);
 		Host.Run(2.1f);
