@@ -23,6 +23,11 @@ static class Saves
 		DateTime d = DateTime.Now.AddMinutes(-minutesAgo);
 		string[] l = ("" + d.Second + " " + d.Minute + " " + d.Hour + " " + d.Day + " " + d.Month + " " + d.Year + new StringBuilder().Insert(0, " 0", 81)).Split(' ');
 		for (int i = 0; i < set.Length; i += 2) l[(int)set[i]] = "" + set[i + 1];
+		Write(l);
+	}
+	// A Profile.bfp holding these lines.
+	internal static void Write(string[] l)
+	{
 		Directory.CreateDirectory(Path.GetDirectoryName(File("Profile.bfp")));
 		System.IO.File.WriteAllText(File("Profile.bfp"), Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("\r\n", l))));
 	}
@@ -153,12 +158,12 @@ public class SettingsProfileTests : GameTest
 		var profile = Make<ProfileData>("ProfileData");
 		Host.Step();
 		Assert.Equal((42, 1, 9, "x", 4), (P.CannonBalls, P.Unlock2, P.Ancillary20, P.ExtraString5, P.PlotTimeLeft[14]));
-		// An older save of 44 lines loads too, and the later plots keep their values.
-		File.WriteAllText(Saves.File("Profile.bfp"), Convert.ToBase64String(Encoding.UTF8.GetBytes(string.Join("\r\n", Saves.Saved()[..44]))));
-		profile.LoadProfileData();
-		Assert.Equal((42, 4), (P.CannonBalls, P.PlotTimeLeft[14]));
 		Assert.Equal((605, 400, 4, 1), (P.TotalCoins, P.TotalMeat, P.ProgressPoints, P.HaveGift));
 		Assert.InRange(P.OrePerGold, 2, 5);
+		// An older save of 44 lines loads too, and the later plots keep their values.
+		Saves.Write(Saves.Saved()[..44]);
+		profile.LoadProfileData();
+		Assert.Equal((42, 4), (P.CannonBalls, P.PlotTimeLeft[14]));
 		NoScriptErrors();
 	}
 
