@@ -26,13 +26,13 @@ public class BlinkingFolk : MonoBehaviour {
 	{
 		// Per roll: 15 percent special face, of which 25 percent is a wink and the rest an O face;
 		// 50 percent a blink; 35 percent nothing.
-		int wat = Random.Range(0, 100);
+		int roll = Random.Range(0, 100);
 
-		if(wat < 15)
+		if(roll < 15)
 		{
-			wat = Random.Range(0, 100);
+			roll = Random.Range(0, 100);
 
-			if(wat < 25)
+			if(roll < 25)
 			{
 				StartCoroutine("Wink");
 			}
@@ -41,7 +41,7 @@ public class BlinkingFolk : MonoBehaviour {
 				StartCoroutine("OFace");
 			}
 		}
-		else if(wat < 65)
+		else if(roll < 65)
 		{
 			StartCoroutine("Blink");
 		}

@@ -22,12 +22,12 @@ public class EditorManager : MonoBehaviour {
 	public string MapName;
 	private List<GameObject> PlacedBlocks = new List<GameObject>();
 
-	public void LoadMap(string map, string name){
+	public void LoadMap(string map, string mapName){
 		foreach (GameObject block in PlacedBlocks) {
 			Destroy(block);
 		}
 		PlacedBlocks.Clear();
-		MapName = name;
+		MapName = mapName;
 		for (int i = 0; i < map.Length; i++) {
 			GameObject prefab = PrefabFor(map.Substring(i, 1));
 			if (prefab != null) {

@@ -11,7 +11,7 @@ public class GUIResourceDisplay : MonoBehaviour
 		public bool DisplaysCoins;
 		public bool DisplaysMeat;
 		public bool DisplayTalismans;
-		UILabel MyTextMesh;
+		UILabel MyLabel;
 	string PostedText;
 		
 		int DisplayedCoins;
@@ -22,7 +22,7 @@ public class GUIResourceDisplay : MonoBehaviour
 	
 		void Start()
 		{
-			MyTextMesh = GetComponent<UILabel>();
+			MyLabel = GetComponent<UILabel>();
 			InvokeRepeating("UpdateText", 0, 0.05f);
 		}
 		
@@ -184,27 +184,27 @@ public class GUIResourceDisplay : MonoBehaviour
 			{
 				// "#,##0" adds thousands separators and shows 0 for zero.
 				PostedText = DisplayedOre.ToString("#,##0");
-				MyTextMesh.text = PostedText;
+				MyLabel.text = PostedText;
 			}
 			if(DisplaysStone == true)
 			{
 				PostedText = DisplayedStone.ToString("#,##0");
-				MyTextMesh.text = PostedText;
+				MyLabel.text = PostedText;
 			}
 			if(DisplaysCoins == true)
 			{
 				PostedText = DisplayedCoins.ToString("#,##0");
-				MyTextMesh.text = PostedText;
+				MyLabel.text = PostedText;
 			}
 			if(DisplaysMeat == true)
 			{
 				PostedText = DisplayedMeat.ToString("#,##0");
-				MyTextMesh.text = PostedText;
+				MyLabel.text = PostedText;
 			}
 			if(DisplayTalismans == true)
 			{
 				PostedText = DisplayedTalismans.ToString("#,##0");
-				MyTextMesh.text = PostedText;
+				MyLabel.text = PostedText;
 			}
 		}
 }

@@ -13,13 +13,13 @@ public class InventorySlot : MonoBehaviour
 	private bool Selected;
 	private GameObject Cannon;
 	public GameObject MyText;
-	private UILabel MyTextMesh;
+	private UILabel MyLabel;
 	public GameObject[] BallIndex;
 
 	// Use this for initialization
 	void Start ()
 	{
-		this.MyTextMesh = this.MyText.GetComponent<UILabel>();
+		this.MyLabel = this.MyText.GetComponent<UILabel>();
 		InvokeRepeating("UpdateIcon", 0f, 0.25f );
 		Cannon = GameObject.Find ("Cannon_Pipe");
 		// BallIndex must have an entry at ObjectHeldID, or Start throws an index error.
@@ -74,37 +74,37 @@ public class InventorySlot : MonoBehaviour
 		{
 			this.ObjectHeld = this.BallIndex[0];
 			this.ObjectAmount = ProfileData.CannonBalls;
-			this.MyTextMesh.text = string.Empty + this.ObjectAmount;
+			this.MyLabel.text = string.Empty + this.ObjectAmount;
 		}
 		if( ObjectHeldID == 1)
 		{
 			this.ObjectHeld = this.BallIndex[1];
 			this.ObjectAmount = ProfileData.ClusterBalls;
-			this.MyTextMesh.text = string.Empty + this.ObjectAmount;
+			this.MyLabel.text = string.Empty + this.ObjectAmount;
 		}
 		if( ObjectHeldID == 2)
 		{	
 			this.ObjectHeld = this.BallIndex[2];
 			this.ObjectAmount = ProfileData.SpikeBalls;
-			this.MyTextMesh.text = string.Empty + this.ObjectAmount;
+			this.MyLabel.text = string.Empty + this.ObjectAmount;
 		}
 		if( ObjectHeldID == 3)
 		{
 			this.ObjectHeld = this.BallIndex[3];
 			this.ObjectAmount = ProfileData.MagmaBalls;
-			this.MyTextMesh.text = string.Empty + this.ObjectAmount;
+			this.MyLabel.text = string.Empty + this.ObjectAmount;
 		}
 		if( ObjectHeldID == 4)
 		{
 			this.ObjectHeld = this.BallIndex[4];
 			this.ObjectAmount = ProfileData.AcidSludgeBalls;
-			this.MyTextMesh.text = string.Empty + this.ObjectAmount;
+			this.MyLabel.text = string.Empty + this.ObjectAmount;
 		}
 		if( ObjectHeldID == 5)
 		{
 			this.ObjectHeld = this.BallIndex[5];
 			this.ObjectAmount = ProfileData.MagnetBalls;
-			this.MyTextMesh.text = string.Empty + this.ObjectAmount;
+			this.MyLabel.text = string.Empty + this.ObjectAmount;
 		}
 	}
 }

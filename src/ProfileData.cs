@@ -315,7 +315,7 @@ public class ProfileData : MonoBehaviour {
 
 	public void SaveAllData(){
 		rightnow = DateTime.Now;
-		string LoadString = rightnow.Second 
+		string SaveText = rightnow.Second 
 			+ "\r\n" + rightnow.Minute
 			+ "\r\n" + rightnow.Hour
 			+ "\r\n" + rightnow.Day
@@ -402,7 +402,7 @@ public class ProfileData : MonoBehaviour {
 			+ "\r\n" + PlotTimeLeft[12]
 			+ "\r\n" + PlotTimeLeft[13]
 			+ "\r\n" + PlotTimeLeft[14];
-		byte[] textBytes = System.Text.Encoding.UTF8.GetBytes(LoadString);
+		byte[] textBytes = System.Text.Encoding.UTF8.GetBytes(SaveText);
 		string LoadSaveString = Convert.ToBase64String(textBytes);
 		File.WriteAllText(SavePath+"/Blasted Fortress/Profile.bfp",LoadSaveString);
 		Debug.Log("Game saved!");

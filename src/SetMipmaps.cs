@@ -10,9 +10,9 @@ public class SetMipmaps : MonoBehaviour {
 	
 	void Start ()
 	{
-		foreach (Texture i in TexturesToChange)
+		foreach (Texture texture in TexturesToChange)
 		{
-			i.mipMapBias = MipmapBias;
+			texture.mipMapBias = MipmapBias;
 		}
 	}
 	

@@ -27,10 +27,10 @@ public class SettingsManager : MonoBehaviour {
 	{
 		
 		reslist = Screen.resolutions;
-		foreach(Resolution RefRate in reslist)
+		foreach(Resolution res in reslist)
 		{
 			// Format "WxH Rhz" must match the parsing in OnResolutionChange.
-			SupportedResolutions.Add (RefRate.width + "x" + RefRate.height + " " + RefRate.refreshRate + "hz");
+			SupportedResolutions.Add (res.width + "x" + res.height + " " + res.refreshRate + "hz");
 		}
 		AALabel = GameObject.Find ("LabelAntialiasing").GetComponent<UILabel>();
 		AFLabel = GameObject.Find ("LabelAnisotropy").GetComponent<UILabel>();
@@ -88,19 +88,19 @@ public class SettingsManager : MonoBehaviour {
 		// Skips the placeholder entries, which cannot be applied.
 		if (settingString != "0x0 0hz" && settingString != "Select Resolution")
 		{
-			string[] CoolArray = new string[2];
+			string[] parts = new string[2];
 			settingString = settingString.Replace("hz", string.Empty);
 			
 			// Splitting on space and 'x' once "hz" is removed: "1920x1080 60" gives 1920, 1080,
 			// 60.
-			CoolArray = settingString.Split(delimiterChars,3);
+			parts = settingString.Split(delimiterChars,3);
 			int screenWidth = 0;
 			int screenHeight = 0;
 			int screenRR = 0;
 			// A failed parse leaves the value at 0.
-			int.TryParse(CoolArray[0], out screenWidth);
-			int.TryParse(CoolArray[1], out screenHeight);
-			int.TryParse(CoolArray[2], out screenRR);
+			int.TryParse(parts[0], out screenWidth);
+			int.TryParse(parts[1], out screenHeight);
+			int.TryParse(parts[2], out screenRR);
 			
 			Debug.Log ("Screen width: " + screenWidth);
 			Debug.Log ("Screen height: " + screenHeight);

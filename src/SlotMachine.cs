@@ -68,10 +68,10 @@ public class SlotMachine : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator ShutOffBlockAnim(GameObject blok)
+	IEnumerator ShutOffBlockAnim(GameObject block)
 	{
 		yield return new WaitForEndOfFrame();
-		blok.GetComponent<Animator>().SetBool("Spin", (false));
+		block.GetComponent<Animator>().SetBool("Spin", (false));
 		
 	}
 	

@@ -75,8 +75,8 @@ public class TransitionFade : MonoBehaviour {
 				AudioListener.volume += (0.1f) * Time.deltaTime;
 			}
 			
-			Color TargetFadeIn = renderer.material.GetColor("_TintColor");
-			if(TargetFadeIn.a > 0)
+			Color CurrentTint = renderer.material.GetColor("_TintColor");
+			if(CurrentTint.a > 0)
 			{
 				// The last step can push alpha just below 0 before the fade stops.
 				renderer.material.SetColor("_TintColor", MyColor -= new Color(0,0,0, FadeSpeed * Time.deltaTime));
@@ -107,8 +107,8 @@ public class TransitionFade : MonoBehaviour {
 				AudioListener.volume -= (0.25f) * Time.deltaTime;
 			}
 			
-			Color TargetFadeOut = renderer.material.GetColor("_TintColor");
-			if(TargetFadeOut.a < 1)
+			Color CurrentTint = renderer.material.GetColor("_TintColor");
+			if(CurrentTint.a < 1)
 			{
 				renderer.material.SetColor("_TintColor", MyColor += new Color(0,0,0, FadeSpeed * Time.deltaTime));
 			}
