@@ -12,7 +12,6 @@ public class GUIResourceDisplay : MonoBehaviour
 		public bool DisplaysMeat;
 		public bool DisplayTalismans;
 		UILabel MyLabel;
-	string PostedText;
 		
 		int DisplayedCoins;
 		int DisplayedOre;
@@ -183,28 +182,23 @@ public class GUIResourceDisplay : MonoBehaviour
 			if(DisplaysOre == true)
 			{
 				// "#,##0" adds thousands separators and shows 0 for zero.
-				PostedText = DisplayedOre.ToString("#,##0");
-				MyLabel.text = PostedText;
+				MyLabel.text = DisplayedOre.ToString("#,##0");
 			}
 			if(DisplaysStone == true)
 			{
-				PostedText = DisplayedStone.ToString("#,##0");
-				MyLabel.text = PostedText;
+				MyLabel.text = DisplayedStone.ToString("#,##0");
 			}
 			if(DisplaysCoins == true)
 			{
-				PostedText = DisplayedCoins.ToString("#,##0");
-				MyLabel.text = PostedText;
+				MyLabel.text = DisplayedCoins.ToString("#,##0");
 			}
 			if(DisplaysMeat == true)
 			{
-				PostedText = DisplayedMeat.ToString("#,##0");
-				MyLabel.text = PostedText;
+				MyLabel.text = DisplayedMeat.ToString("#,##0");
 			}
 			if(DisplayTalismans == true)
 			{
-				PostedText = DisplayedTalismans.ToString("#,##0");
-				MyLabel.text = PostedText;
+				MyLabel.text = DisplayedTalismans.ToString("#,##0");
 			}
 		}
 }

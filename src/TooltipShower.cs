@@ -84,18 +84,18 @@ public class TooltipShower : MonoBehaviour {
 		{
 			// The bracketed hex codes are NGUI colour tags. Modifier 2 with exponent 2 shows
 			// "4.00".
-			DescriptiveText = "Enhances the force from explosions by [81F781]" + string.Format("{0:0.00}",Mathf.Pow((float)ProfileData.CannonExplosionModifier, ProfileData.ExplodeExponent)) + "[FFFFFF]%, making it easier to cut through block piles. " +
+			DescriptiveText = "Enhances the force from explosions by [81F781]" + string.Format("{0:0.00}",Mathf.Pow(ProfileData.CannonExplosionModifier, ProfileData.ExplodeExponent)) + "[FFFFFF]%, making it easier to cut through block piles. " +
 				"Barrels and Explosive Shot also deal [81F781] " + string.Format("{0:0.0}",Mathf.Pow((float)ProfileData.CannonExplosionModifier / 4, ProfileData.ExplodeExponent)) + "[ffffff] more maximum damage.";
 		}
 		
 		if(FlameUpg)
 		{
-			DescriptiveText = "Increases the number of burn damage ticks by [81F781]" + string.Format("{0:0.00}",Mathf.Pow((float)ProfileData.CannonFireModifier, ProfileData.FlameExponent)) + "[FFFFFF] when blocks are set on fire.";
+			DescriptiveText = "Increases the number of burn damage ticks by [81F781]" + string.Format("{0:0.00}",Mathf.Pow(ProfileData.CannonFireModifier, ProfileData.FlameExponent)) + "[FFFFFF] when blocks are set on fire.";
 		}
 		
 		if(AcidUpg)
 		{
-			DescriptiveText = "Acid lingers for [81F781]" + string.Format("{0:0.00}",Mathf.Pow((float)ProfileData.CannonAcidModifier, ProfileData.AcidExponent)) + "[FFFFFF] more seconds and imparts a [81F781]" + string.Format("{0:0.00}",Mathf.Pow((float)ProfileData.CannonAcidModifier / 4, ProfileData.AcidExponent)) + "%[FFFFFF] greater critical hit chance to affected blocks.";
+			DescriptiveText = "Acid lingers for [81F781]" + string.Format("{0:0.00}",Mathf.Pow(ProfileData.CannonAcidModifier, ProfileData.AcidExponent)) + "[FFFFFF] more seconds and imparts a [81F781]" + string.Format("{0:0.00}",Mathf.Pow((float)ProfileData.CannonAcidModifier / 4, ProfileData.AcidExponent)) + "%[FFFFFF] greater critical hit chance to affected blocks.";
 		}
 	
 		// Every part is switched on first, then any part whose text is empty is hidden again.
