@@ -16,7 +16,7 @@ public class AmbientToggle : MonoBehaviour {
 		{
 			audio.clip = NightAmbience;
 			// In season 4 the night clip is set but stays silent.
-			if(ProfileData.CurrentSeason != 4)
+			if(ProfileData.CurrentSeason != (int)ProfileData.Season.Winter)
 			{
 				audio.Play();
 			}
