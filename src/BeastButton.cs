@@ -5,8 +5,7 @@ public class BeastButton : MonoBehaviour {
 	public GameObject OpenedWindow;
 
 	/// <summary>
-	/// Has no caller in this class, so it must be reached by name, for example through a message or
-	/// a UI event.
+	/// Reached by name, through a message or a UI event.
 	/// </summary>
 	void OpenWindow()
 	{

@@ -282,7 +282,7 @@ public class ProfileData : MonoBehaviour {
 		if (GameObject.Find("Tooltip")){
 			ToolTip=GameObject.Find("Tooltip");
 		}
-		if (level == 3) { //Main Menu
+		if (level == 3) { //HomeBase
 			GameObject.Find("Button_Job1").GetComponent<TaskHolder>().myTask=GetComponent<TaskHandler>().NewTask();
 			GameObject.Find("Button_Job2").GetComponent<TaskHolder>().myTask=GetComponent<TaskHandler>().NewTask();
 			GameObject.Find("Button_Job3").GetComponent<TaskHolder>().myTask=GetComponent<TaskHandler>().NewTask();
