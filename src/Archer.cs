@@ -58,11 +58,11 @@ public class Archer : MonoBehaviour {
 		ProfileData.DestructionDuringBattle += 50;
 		GetComponent<ImpactSounds>().MakeCustomNoise(MetalHit,5);
 		CancelInvoke("Shoot");
-		// Upper bound is exclusive, so Siren is 1 or 2.
-		int Siren = Random.Range(1,3);
-		if(Siren == 1)
+		// Upper bound is exclusive, so WhichDieSound is 1 or 2.
+		int WhichDieSound = Random.Range(1,3);
+		if(WhichDieSound == 1)
 		{ GetComponent<ImpactSounds>().MakeCustomNoise(DieSound1,3); }
-		if(Siren == 2)
+		if(WhichDieSound == 2)
 		{ GetComponent<ImpactSounds>().MakeCustomNoise(DieSound2,3); }
 
 		Instantiate(DeadArcher,transform.position,transform.rotation);

@@ -4,7 +4,7 @@ public class ArrowGuidance : MonoBehaviour {
 
 	GameObject Cannon;
 	public float GuidancePower;
-	bool StopTrackingCannon = false;
+	bool TrackingStopped = false;
 	public bool Dead;
 	Vector3 UpGoal = new Vector3(0,180,90);
 	Vector3 DownGoal = new Vector3(0,180,-90);
@@ -19,7 +19,7 @@ public class ArrowGuidance : MonoBehaviour {
 	}
 	
 	void StopTracking(){
-		StopTrackingCannon = true;
+		TrackingStopped = true;
 		
 	}
 	
@@ -30,7 +30,7 @@ public class ArrowGuidance : MonoBehaviour {
 	
 	void LateUpdate () {
 		//rotatation sheit..
-		if(StopTrackingCannon == false)
+		if(TrackingStopped == false)
 		{
 			float y = rigidbody2D.velocity.y;
 	        if(y > 0)

@@ -34,12 +34,12 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 	void Start () {
 			
 			//Old School load. Load maps from file.
-			string docpath=System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+			string appdatapath=System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 			
 			print("Getting files.");
 			// Reads saved layouts from the user's application-data folder; Directory.GetFiles
 			// throws if that folder doesn't exist.
-			AllMaps = Directory.GetFiles(docpath+"/Blasted Fortress/Builds");
+			AllMaps = Directory.GetFiles(appdatapath+"/Blasted Fortress/Builds");
 			print("Got files. Number of maps found: "+AllMaps.Length);
 			
 			foreach(string s in AllMaps)
@@ -47,7 +47,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 				mapname = s;
 				// Strips folder, separators and extension so only the bare file name is left as
 				// the map name.
-				mapname = mapname.Replace(docpath, string.Empty);
+				mapname = mapname.Replace(appdatapath, string.Empty);
 				mapname = mapname.Replace("/Blasted Fortress/Builds",string.Empty);
 				mapname = mapname.Replace("/",string.Empty);
 				mapname = mapname.Replace("\\",string.Empty);					
@@ -97,32 +97,32 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 			foreach(TextAsset MapFile in InternalMaps)
 			{
 				print("Loading Internal map file: "+MapFile.name);
-				string CleanMapData1 = MapFile.text;
-				string CleanMapData2 = MapFile.text;
-				CleanMapData1 = CleanMapData1.Replace(" ",string.Empty);
-				CleanMapData1 = CleanMapData1.Replace("_",string.Empty);
-				CleanMapData1 = CleanMapData1.Replace("\r", string.Empty);
-				CleanMapData1 = CleanMapData1.Replace("\n", string.Empty);
-				CleanMapData1 = CleanMapData1.Replace("\r\n", string.Empty);
-				if(CleanMapData1.Length <= 75)
+				string BlockLetters = MapFile.text;
+				string map = MapFile.text;
+				BlockLetters = BlockLetters.Replace(" ",string.Empty);
+				BlockLetters = BlockLetters.Replace("_",string.Empty);
+				BlockLetters = BlockLetters.Replace("\r", string.Empty);
+				BlockLetters = BlockLetters.Replace("\n", string.Empty);
+				BlockLetters = BlockLetters.Replace("\r\n", string.Empty);
+				if(BlockLetters.Length <= 75)
 				{ 
 					SmallMapNames.Add(MapFile.name);
-					SmallMapDatas.Add(CleanMapData2);
-					print("Added Small Map (Internal). "+CleanMapData1.Length+" blocks.");
+					SmallMapDatas.Add(map);
+					print("Added Small Map (Internal). "+BlockLetters.Length+" blocks.");
 					SmallCount++;
 				}
-				if(CleanMapData1.Length > 75 && CleanMapData1.Length <= 150)
+				if(BlockLetters.Length > 75 && BlockLetters.Length <= 150)
 				{
 					MediumMapNames.Add(MapFile.name);
-					MediumMapDatas.Add(CleanMapData2);
-					print("Added Medium Map (Internal). "+CleanMapData1.Length+" blocks.");
+					MediumMapDatas.Add(map);
+					print("Added Medium Map (Internal). "+BlockLetters.Length+" blocks.");
 					MediumCount++;
 				}
-				if(CleanMapData1.Length > 150)
+				if(BlockLetters.Length > 150)
 				{
 					LargeMapNames.Add(MapFile.name);
-					LargeMapDatas.Add(CleanMapData2);
-					print("Added Large Map (Internal). "+CleanMapData1.Length+" blocks.");
+					LargeMapDatas.Add(map);
+					print("Added Large Map (Internal). "+BlockLetters.Length+" blocks.");
 					LargeCount++;
 				}
 

@@ -29,13 +29,13 @@ public class BattleTimer : MonoBehaviour {
 		InvokeRepeating("UpdateText", 0.0f, 0.1f);
 	}
 
-	public void AddTime(int Time)
+	public void AddTime(int Seconds)
 	{
 		// Time can only be added while the clock is still running; once it reaches zero the round
 		// is over and extra time is ignored.
 		if(CurrentTime > 0)
 		{
-			CurrentTime += Time;
+			CurrentTime += Seconds;
 		}
 	}
 

@@ -203,14 +203,14 @@ public class BrickShatter : MonoBehaviour {
 	}
 	
 	void Necrodamage(){
-		Collider2D[] BrickHits2 =  Physics2D.OverlapCircleAll(transform.position, 1.25f,NecroMask);
-		foreach(Collider2D B2 in BrickHits2){
-			if(B2.rigidbody2D && B2.gameObject != gameObject){
-				if(B2.gameObject.name.Contains("Brick")&& B2.gameObject.GetComponent<BrickShatter>()){
-				B2.gameObject.GetComponent<BrickShatter>().ApplyDamage(2,false,100);
+		Collider2D[] BrickHits =  Physics2D.OverlapCircleAll(transform.position, 1.25f,NecroMask);
+		foreach(Collider2D B in BrickHits){
+			if(B.rigidbody2D && B.gameObject != gameObject){
+				if(B.gameObject.name.Contains("Brick")&& B.gameObject.GetComponent<BrickShatter>()){
+				B.gameObject.GetComponent<BrickShatter>().ApplyDamage(2,false,100);
 				}
-				if(B2.gameObject.name.Contains("Archer")){
-				B2.GetComponent<Archer>().Die();
+				if(B.gameObject.name.Contains("Archer")){
+				B.GetComponent<Archer>().Die();
 				}
 			}
 		}
@@ -220,17 +220,17 @@ public class BrickShatter : MonoBehaviour {
 		// Plague spreads once per block's lifetime.
 		if(!CantSpreadPlague){
 		CantSpreadPlague=true;
-		Collider2D[] BrickHits2 =  Physics2D.OverlapCircleAll(transform.position, 0.5f);
-		foreach(Collider2D B2 in BrickHits2){
+		Collider2D[] BrickHits =  Physics2D.OverlapCircleAll(transform.position, 0.5f);
+		foreach(Collider2D B in BrickHits){
 			// Only kinematic, non-vanish, non-rocket bricks are converted, and only when this
 			// brick is kinematic too; health carries over to the replacement.
-			if(B2.rigidbody2D && rigidbody2D.isKinematic && B2.gameObject.GetComponent<BrickShatter>() && B2.gameObject != gameObject && !B2.gameObject.GetComponent<BrickShatter>().VanishBlock && B2.gameObject.rigidbody2D.isKinematic && !B2.gameObject.GetComponent<BrickShatter>().RocketBlock){
+			if(B.rigidbody2D && rigidbody2D.isKinematic && B.gameObject.GetComponent<BrickShatter>() && B.gameObject != gameObject && !B.gameObject.GetComponent<BrickShatter>().VanishBlock && B.gameObject.rigidbody2D.isKinematic && !B.gameObject.GetComponent<BrickShatter>().RocketBlock){
 				// Removed from CombatBricks first, since the destroyed brick never reaches Die.
-				ProfileData.CombatBricks.Remove(B2.gameObject);
-				Vector3 Pos = B2.gameObject.transform.position;
-				Quaternion Rot = B2.gameObject.transform.rotation;
-				int Health = B2.gameObject.GetComponent<BrickShatter>().BrickHealth;
-				Destroy(B2.gameObject);
+				ProfileData.CombatBricks.Remove(B.gameObject);
+				Vector3 Pos = B.gameObject.transform.position;
+				Quaternion Rot = B.gameObject.transform.rotation;
+				int Health = B.gameObject.GetComponent<BrickShatter>().BrickHealth;
+				Destroy(B.gameObject);
 				GameObject newVanishBlock = (GameObject)Instantiate(VanishBlockPrefab,Pos,Rot);
 				newVanishBlock.GetComponent<BrickShatter>().BrickHealth = Health;
 				

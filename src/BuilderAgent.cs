@@ -24,8 +24,8 @@ public class BuilderAgent : MonoBehaviour
 	public GameObject Keystone;
 	private bool ShiftRight;
 	private UILabel MapTitle;
-	private UILabel MapTitle2;
-	private UILabel MapTitle3;
+	private UILabel MapSizeTitle;
+	private UILabel MapCratesTitle;
 	private bool FadeOutTitle;
 	private UILabel ClockNumbers;
 	private UILabel ClockText;
@@ -46,8 +46,8 @@ public class BuilderAgent : MonoBehaviour
 		GameObject.Find ("Cannon_Pipe").GetComponent<CannonFire> ().Frozen = true;
 		StartText = GameObject.Find ("StartText").GetComponent<UILabel> ();
 		MapTitle = GameObject.Find("MapName_Text").GetComponent<UILabel>();
-		MapTitle2 = GameObject.Find("MapSize_Text").GetComponent<UILabel>();
-		MapTitle3 = GameObject.Find("MapCrates_Text").GetComponent<UILabel>();
+		MapSizeTitle = GameObject.Find("MapSize_Text").GetComponent<UILabel>();
+		MapCratesTitle = GameObject.Find("MapCrates_Text").GetComponent<UILabel>();
 		ClockNumbers = GameObject.Find("ClockNumbers").GetComponent<UILabel>();
 		ClockText = GameObject.Find("ClockText").GetComponent<UILabel>();
 		Invoke("FadeOut", 3.75f);
@@ -227,8 +227,8 @@ public class BuilderAgent : MonoBehaviour
 	{
 		if (FadeOutTitle) {
 			MapTitle.color -= new Color (0, 0, 0, 2 * Time.deltaTime);
-			MapTitle2.color -= new Color (0, 0, 0, 2 * Time.deltaTime);
-			MapTitle3.color -= new Color (0, 0, 0, 2 * Time.deltaTime);
+			MapSizeTitle.color -= new Color (0, 0, 0, 2 * Time.deltaTime);
+			MapCratesTitle.color -= new Color (0, 0, 0, 2 * Time.deltaTime);
 		}
 		if (FadeInClock) {
 			ClockNumbers.color += new Color (0, 0, 0, 2 * Time.deltaTime);

@@ -60,7 +60,7 @@ public class CannonFire : MonoBehaviour {
 	
 	private Animator Cranker;
 	private float RotateSpeed;
-	private float LastXRot;
+	private float LastZRot;
 	
 	
 	
@@ -192,8 +192,8 @@ public class CannonFire : MonoBehaviour {
 		
 		// Rotation change since last frame, taken from the quaternion z component rather than
 		// degrees.
-		RotateSpeed = LastXRot - transform.localRotation.z;
-		LastXRot = transform.localRotation.z;
+		RotateSpeed = LastZRot - transform.localRotation.z;
+		LastZRot = transform.localRotation.z;
 		
 		Cranker.speed = Mathf.Abs(RotateSpeed * (100000 * Time.deltaTime));
 		

@@ -25,25 +25,25 @@ public class GenerateDebris : MonoBehaviour
 			Instantiate(Debris, transform.position, transform.rotation);
 		Collateral = Physics2D.OverlapCircleAll(transform.position, 1);
 		
-		foreach(Collider2D col2 in Collateral)
+		foreach(Collider2D nearby in Collateral)
 		{
-			if(col2.rigidbody2D)
+			if(nearby.rigidbody2D)
 			{
-			if(col2.gameObject.name.Contains("Brick"))
+			if(nearby.gameObject.name.Contains("Brick"))
 			{
 				// Damage lies between 5 and 6 + (CannonExplosionModifier/4)^ExplodeExponent.
 				// Example: modifier 8 with exponent 2 gives a maximum of 10.
-				col2.gameObject.GetComponent<BrickShatter>().ApplyDamage(Random.Range(5, 7 + (int)Mathf.Pow(ProfileData.CannonExplosionModifier / 4f, ProfileData.ExplodeExponent)), false, 0); 
-                col2.rigidbody2D.AddForceAtPosition( new Vector3(0, 150, 0), gameObject.transform.position);
+				nearby.gameObject.GetComponent<BrickShatter>().ApplyDamage(Random.Range(5, 7 + (int)Mathf.Pow(ProfileData.CannonExplosionModifier / 4f, ProfileData.ExplodeExponent)), false, 0); 
+                nearby.rigidbody2D.AddForceAtPosition( new Vector3(0, 150, 0), gameObject.transform.position);
 			}
 			else
 			{
 			int x = (int)Random.Range(-250, 250);
 			int y = (int)Random.Range(-250, 250);
-				if(col2.rigidbody2D)
+				if(nearby.rigidbody2D)
 				{
-				col2.rigidbody2D.AddForceAtPosition(new Vector2(x, y), gameObject.transform.position);
-				col2.rigidbody2D.AddTorque(Random.Range(-50, 50));
+				nearby.rigidbody2D.AddForceAtPosition(new Vector2(x, y), gameObject.transform.position);
+				nearby.rigidbody2D.AddTorque(Random.Range(-50, 50));
 				}
 			}
 			}

@@ -217,27 +217,27 @@ public class NetworkBrick : MonoBehaviour
         {
             return;
         }
-        NetworkBattleSpawner component = GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>();
-        if (!component.LockPoints)
+        NetworkBattleSpawner spawner = GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>();
+        if (!spawner.LockPoints)
         {
             // Group 25 bricks score for the client side and group 26 for the server side;
             // LockPoints makes the first side to 1500 finish the round only once.
             if (base.networkView.group == 25)
             {
                 GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>().ClientPoints += Amount / 4;
-                if (component.ClientPoints >= 1500)
+                if (spawner.ClientPoints >= 1500)
                 {
-                    component.LockPoints = true;
-                    component.networkView.RPC("FinishRound", RPCMode.All, "green");
+                    spawner.LockPoints = true;
+                    spawner.networkView.RPC("FinishRound", RPCMode.All, "green");
                 }
             }
             if (base.networkView.group == 26)
             {
                 GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>().ServerPoints += Amount / 4;
-                if (component.ServerPoints >= 1500)
+                if (spawner.ServerPoints >= 1500)
                 {
-                    component.LockPoints = true;
-                    component.networkView.RPC("FinishRound", RPCMode.All, "orange");
+                    spawner.LockPoints = true;
+                    spawner.networkView.RPC("FinishRound", RPCMode.All, "orange");
                 }
             }
         }
@@ -257,22 +257,22 @@ public class NetworkBrick : MonoBehaviour
             ShotWasCrit = false;
         }
         StartCoroutine("DamageFlash");
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(FloatingNumber, base.transform.position, Quaternion.Euler(Vector3.zero));
+        GameObject floatingNumber = (GameObject)UnityEngine.Object.Instantiate(FloatingNumber, base.transform.position, Quaternion.Euler(Vector3.zero));
         if (ShotWasCrit)
         {
-            gameObject.GetComponent<TextMesh>().fontSize += 30;
-            gameObject.GetComponent<FloatingNumbers>().HitWasCrit = true;
+            floatingNumber.GetComponent<TextMesh>().fontSize += 30;
+            floatingNumber.GetComponent<FloatingNumbers>().HitWasCrit = true;
         }
         if (ShotWasCrit)
         {
-            gameObject.GetComponent<TextMesh>().text = "-" + Amount + "!";
+            floatingNumber.GetComponent<TextMesh>().text = "-" + Amount + "!";
         }
         else
         {
-            gameObject.GetComponent<TextMesh>().text = "-" + Amount;
+            floatingNumber.GetComponent<TextMesh>().text = "-" + Amount;
         }
         // Larger hits draw larger numbers, half a font point per damage point.
-        gameObject.GetComponent<TextMesh>().fontSize += Amount / 2;
+        floatingNumber.GetComponent<TextMesh>().fontSize += Amount / 2;
         if ((bool)DustEffect && MyRigidbody.isKinematic)
         {
             UnityEngine.Object.Instantiate(DustEffect, MyTransform.position, Quaternion.Euler(Vector3.zero));
@@ -285,21 +285,21 @@ public class NetworkBrick : MonoBehaviour
     [RPC]
     private void ShowDamageForClient(int Amount)
     {
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(FloatingNumber, base.transform.position, Quaternion.Euler(Vector3.zero));
+        GameObject floatingNumber = (GameObject)UnityEngine.Object.Instantiate(FloatingNumber, base.transform.position, Quaternion.Euler(Vector3.zero));
         if (ShotWasCrit)
         {
-            gameObject.GetComponent<TextMesh>().fontSize += 30;
-            gameObject.GetComponent<FloatingNumbers>().HitWasCrit = true;
+            floatingNumber.GetComponent<TextMesh>().fontSize += 30;
+            floatingNumber.GetComponent<FloatingNumbers>().HitWasCrit = true;
         }
         if (ShotWasCrit)
         {
-            gameObject.GetComponent<TextMesh>().text = "-" + Amount + "!";
+            floatingNumber.GetComponent<TextMesh>().text = "-" + Amount + "!";
         }
         else
         {
-            gameObject.GetComponent<TextMesh>().text = "-" + Amount;
+            floatingNumber.GetComponent<TextMesh>().text = "-" + Amount;
         }
-        gameObject.GetComponent<TextMesh>().fontSize += Amount / 2;
+        floatingNumber.GetComponent<TextMesh>().fontSize += Amount / 2;
     }
 
     /// <summary>
@@ -316,41 +316,41 @@ public class NetworkBrick : MonoBehaviour
         if ((bool)ShatteredReplacement && !AlreadyShattered)
         {
             AlreadyShattered = true;
-            NetworkBattleSpawner component = GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>();
-            if (!component.LockPoints)
+            NetworkBattleSpawner spawner = GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>();
+            if (!spawner.LockPoints)
             {
                 if (base.networkView.group == 25)
                 {
                     // Destroying a brick awards a flat 50 points on top of damage points.
-                    component.ClientPoints += 50;
-                    if (component.ClientPoints >= 1500)
+                    spawner.ClientPoints += 50;
+                    if (spawner.ClientPoints >= 1500)
                     {
-                        component.LockPoints = true;
-                        component.networkView.RPC("FinishRound", RPCMode.All, "green");
+                        spawner.LockPoints = true;
+                        spawner.networkView.RPC("FinishRound", RPCMode.All, "green");
                     }
                 }
                 if (base.networkView.group == 26)
                 {
-                    component.ServerPoints += 50;
-                    if (component.ServerPoints >= 1500)
+                    spawner.ServerPoints += 50;
+                    if (spawner.ServerPoints >= 1500)
                     {
-                        component.LockPoints = true;
-                        component.networkView.RPC("FinishRound", RPCMode.All, "orange");
+                        spawner.LockPoints = true;
+                        spawner.networkView.RPC("FinishRound", RPCMode.All, "orange");
                     }
                 }
             }
-            GameObject.Find("1NetworkGodObject").networkView.RPC("UpdateScoreText", RPCMode.Others, component.ServerPoints, component.ClientPoints);
-            component.UpdateScoreTextServer();
+            GameObject.Find("1NetworkGodObject").networkView.RPC("UpdateScoreText", RPCMode.Others, spawner.ServerPoints, spawner.ClientPoints);
+            spawner.UpdateScoreTextServer();
             base.networkView.RPC("MakeFragmentsForClient", RPCMode.Others, base.transform.position);
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(ShatteredReplacement, MyTransform.position, MyTransform.rotation);
-            Rigidbody[] componentsInChildren = gameObject.GetComponentsInChildren<Rigidbody>();
+            GameObject fragments = (GameObject)UnityEngine.Object.Instantiate(ShatteredReplacement, MyTransform.position, MyTransform.rotation);
+            Rigidbody[] componentsInChildren = fragments.GetComponentsInChildren<Rigidbody>();
             Rigidbody[] array = componentsInChildren;
-            foreach (Rigidbody rigidbody in array)
+            foreach (Rigidbody fragment in array)
             {
-                rigidbody.solverIterationCount = 1;
+                fragment.solverIterationCount = 1;
                 // Fragments scatter randomly forward or back along z, up to 4.5, with a fixed
                 // upward push of 2.
-                rigidbody.AddForce(Vector3.back * UnityEngine.Random.Range(-4.5f, 4.5f) + Vector3.up * 2f, ForceMode.Impulse);
+                fragment.AddForce(Vector3.back * UnityEngine.Random.Range(-4.5f, 4.5f) + Vector3.up * 2f, ForceMode.Impulse);
             }
         }
         // The networked object is destroyed even when there is no shattered replacement.
@@ -363,13 +363,13 @@ public class NetworkBrick : MonoBehaviour
     [RPC]
     private void MakeFragmentsForClient(Vector3 point)
     {
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(ShatteredReplacement, point, Quaternion.identity);
-        Rigidbody[] componentsInChildren = gameObject.GetComponentsInChildren<Rigidbody>();
+        GameObject fragments = (GameObject)UnityEngine.Object.Instantiate(ShatteredReplacement, point, Quaternion.identity);
+        Rigidbody[] componentsInChildren = fragments.GetComponentsInChildren<Rigidbody>();
         Rigidbody[] array = componentsInChildren;
-        foreach (Rigidbody rigidbody in array)
+        foreach (Rigidbody fragment in array)
         {
-            rigidbody.solverIterationCount = 1;
-            rigidbody.AddForce(Vector3.back * UnityEngine.Random.Range(-4.5f, 4.5f) + Vector3.up * 2f, ForceMode.Impulse);
+            fragment.solverIterationCount = 1;
+            fragment.AddForce(Vector3.back * UnityEngine.Random.Range(-4.5f, 4.5f) + Vector3.up * 2f, ForceMode.Impulse);
         }
     }
 
@@ -424,24 +424,24 @@ public class NetworkBrick : MonoBehaviour
     /// </summary>
     public float CountFriendStability()
     {
-        float num = 0f;
+        float stability = 0f;
         if (LeftFriend != null)
         {
-            num += LeftFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
+            stability += LeftFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
         }
         if (RightFriend != null)
         {
-            num += RightFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
+            stability += RightFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
         }
         if (AboveFriend != null)
         {
-            num += AboveFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
+            stability += AboveFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
         }
         if (BelowFriend != null)
         {
-            num += BelowFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
+            stability += BelowFriend.GetComponent<NetworkBrick>().LastSurroundedSides;
         }
-        return num;
+        return stability;
     }
 
     private void CheckForFloating()

@@ -77,9 +77,9 @@ public class NetworkCannon : MonoBehaviour
 	}
 
 	[RPC]
-	private void SetFrozen(bool yesno)
+	private void SetFrozen(bool frozen)
 	{
-		Frozen = yesno;
+		Frozen = frozen;
 	}
 
 	private void UpdateUnimportantStuff()
@@ -237,10 +237,10 @@ public class NetworkCannon : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject = (GameObject)Network.Instantiate(NetworkCannonball, MyTransform.position + MyTransform.up * 0.75f, MyTransform.rotation, 0);
+			GameObject cannonball = (GameObject)Network.Instantiate(NetworkCannonball, MyTransform.position + MyTransform.up * 0.75f, MyTransform.rotation, 0);
 			// Launch impulse is 20 times power along the barrel, e.g. power 3 gives 60.
-			gameObject.rigidbody.AddForce(MyTransform.up * (20f * Power), ForceMode.Impulse);
-			gameObject.rigidbody.solverIterationCount = 7;
+			cannonball.rigidbody.AddForce(MyTransform.up * (20f * Power), ForceMode.Impulse);
+			cannonball.rigidbody.solverIterationCount = 7;
 		}
 		base.audio.pitch = UnityEngine.Random.Range(0.9f, 1.2f);
 		base.audio.Play();
@@ -259,9 +259,9 @@ public class NetworkCannon : MonoBehaviour
 			Power = 0.5f;
 		}
 		Power = Mathf.Clamp(Power, 0.5f, Mathf.Max(0.5f, MaxPower));
-		GameObject gameObject = (GameObject)Network.Instantiate(NetworkCannonball, MyTransform.position + MyTransform.up * 0.75f, MyTransform.rotation, 0);
-		gameObject.rigidbody.AddForce(MyTransform.up * (20f * Power), ForceMode.Impulse);
-		gameObject.rigidbody.solverIterationCount = 7;
+		GameObject cannonball = (GameObject)Network.Instantiate(NetworkCannonball, MyTransform.position + MyTransform.up * 0.75f, MyTransform.rotation, 0);
+		cannonball.rigidbody.AddForce(MyTransform.up * (20f * Power), ForceMode.Impulse);
+		cannonball.rigidbody.solverIterationCount = 7;
 	}
 
 	private void FireMultiBall()
@@ -270,9 +270,9 @@ public class NetworkCannon : MonoBehaviour
 		UnityEngine.Object.Instantiate(FiringFire, MyTransform.position + MyTransform.up / 1.5f, MyTransform.rotation);
 		base.audio.pitch = UnityEngine.Random.Range(0.9f, 1.2f);
 		base.audio.Play();
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(NetworkCannonball, MyTransform.position + MyTransform.up * 0.75f, MyTransform.rotation);
-		gameObject.rigidbody.AddForce(MyTransform.up * (7f * MultiFirePower), ForceMode.Impulse);
-		gameObject.rigidbody.solverIterationCount = 7;
+		GameObject cannonball = (GameObject)UnityEngine.Object.Instantiate(NetworkCannonball, MyTransform.position + MyTransform.up * 0.75f, MyTransform.rotation);
+		cannonball.rigidbody.AddForce(MyTransform.up * (7f * MultiFirePower), ForceMode.Impulse);
+		cannonball.rigidbody.solverIterationCount = 7;
 	}
 
 	private void Cooldown()
