@@ -581,23 +581,19 @@ public class Beast_Behavior : MonoBehaviour {
 	{
 		if(AcidGod)
 		{
-			string NewName = "Nemmel";
-			return NewName;
+			return "Nemmel";
 		}
 		else if(FireGod)
 		{
-			string NewName = "Lumamon";
-			return NewName;
+			return "Lumamon";
 		}
 		else if(ExplosiveGod)
 		{
-			string NewName = "Genix";
-			return NewName;
+			return "Genix";
 		}
 		else if(MagnetGod)
 		{
-			string NewName = "Szalec";
-			return NewName;
+			return "Szalec";
 		}
 		else
 		{

@@ -119,7 +119,7 @@ public class BrickShatter : MonoBehaviour {
 	}
 	
 	public void Heal(int Amount){
-		GameObject newfx = (GameObject)Instantiate(HealFX,transform.position,transform.rotation);
+		Instantiate(HealFX,transform.position,transform.rotation);
 		BrickHealth += Amount;
 		StartCoroutine("HealFlash");
 		GameObject newNumber = (GameObject)Instantiate(HealingNumber,transform.position,Quaternion.identity);

@@ -343,9 +343,7 @@ public class NetworkBrick : MonoBehaviour
             spawner.UpdateScoreTextServer();
             base.networkView.RPC("MakeFragmentsForClient", RPCMode.Others, base.transform.position);
             GameObject fragments = (GameObject)UnityEngine.Object.Instantiate(ShatteredReplacement, MyTransform.position, MyTransform.rotation);
-            Rigidbody[] componentsInChildren = fragments.GetComponentsInChildren<Rigidbody>();
-            Rigidbody[] array = componentsInChildren;
-            foreach (Rigidbody fragment in array)
+            foreach (Rigidbody fragment in fragments.GetComponentsInChildren<Rigidbody>())
             {
                 fragment.solverIterationCount = 1;
                 // Fragments scatter randomly forward or back along z, up to 4.5, with a fixed
@@ -364,9 +362,7 @@ public class NetworkBrick : MonoBehaviour
     private void MakeFragmentsForClient(Vector3 point)
     {
         GameObject fragments = (GameObject)UnityEngine.Object.Instantiate(ShatteredReplacement, point, Quaternion.identity);
-        Rigidbody[] componentsInChildren = fragments.GetComponentsInChildren<Rigidbody>();
-        Rigidbody[] array = componentsInChildren;
-        foreach (Rigidbody fragment in array)
+        foreach (Rigidbody fragment in fragments.GetComponentsInChildren<Rigidbody>())
         {
             fragment.solverIterationCount = 1;
             fragment.AddForce(Vector3.back * UnityEngine.Random.Range(-4.5f, 4.5f) + Vector3.up * 2f, ForceMode.Impulse);
