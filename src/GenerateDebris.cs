@@ -38,8 +38,8 @@ public class GenerateDebris : MonoBehaviour
 			}
 			else
 			{
-			int x = (int)Random.Range(-250, 250);
-			int y = (int)Random.Range(-250, 250);
+			int x = Random.Range(-250, 250);
+			int y = Random.Range(-250, 250);
 				if(nearby.rigidbody2D)
 				{
 				nearby.rigidbody2D.AddForceAtPosition(new Vector2(x, y), gameObject.transform.position);

@@ -136,14 +136,14 @@ public class NetworkBrick : MonoBehaviour
         }
         // Contacts with total impulse of 0.25 or less are ignored; a larger hit starts a 0.1 s
         // window that ignores further hits.
-        if ((double)col.impactForceSum.magnitude > 0.25)
+        if (col.impactForceSum.magnitude > 0.25)
         {
             CanTakeHits = false;
             base.Invoke("CooldownHits", 0.1f);
             if (base.networkView.isMine)
             {
                 MyTransform = base.transform;
-                if (CanBreak && (bool)MyRigidbody)
+                if (CanBreak && MyRigidbody)
                 {
                     // Steel bricks never catch fire from heat shots.
                     if (col.collider.gameObject.name.Contains("Heat") && !OnFire && !MyName.Contains("Steel") && base.networkView.isMine)
@@ -159,7 +159,7 @@ public class NetworkBrick : MonoBehaviour
                     // projectile carrying DamageTypes.
                     if (col.impactForceSum.magnitude > DamageThreshold)
                     {
-                        if ((bool)col.gameObject.GetComponent("DamageTypes"))
+                        if (col.gameObject.GetComponent("DamageTypes"))
                         {
                             if (MyDefenseType == "Wood")
                             {
@@ -186,7 +186,7 @@ public class NetworkBrick : MonoBehaviour
                     // BrickHealth / 10 is integer division, so below 10 health the product is 0
                     // and any rigidbody hit over 0 knocks the brick loose; e.g. health 25 gives a
                     // factor of 2.
-                    if ((bool)col.rigidbody && col.impactForceSum.magnitude > DamageThreshold * (StrengthOfConnectionsToMe * (float)(BrickHealth / 10) * (col.rigidbody.mass / 4f)) && MyRigidbody.isKinematic)
+                    if (col.rigidbody && col.impactForceSum.magnitude > DamageThreshold * (StrengthOfConnectionsToMe * (BrickHealth / 10) * (col.rigidbody.mass / 4f)) && MyRigidbody.isKinematic)
                     {
                         MyRigidbody.isKinematic = false;
                         MyRigidbody.solverIterationCount = 3;
@@ -249,7 +249,7 @@ public class NetworkBrick : MonoBehaviour
         // six chances in a hundred.
         if (UnityEngine.Random.Range(0, 100) <= CritChance)
         {
-            Amount = (int)((float)Amount * 1.5f);
+            Amount = (int)(Amount * 1.5f);
             ShotWasCrit = true;
         }
         else
@@ -273,7 +273,7 @@ public class NetworkBrick : MonoBehaviour
         }
         // Larger hits draw larger numbers, half a font point per damage point.
         floatingNumber.GetComponent<TextMesh>().fontSize += Amount / 2;
-        if ((bool)DustEffect && MyRigidbody.isKinematic)
+        if (DustEffect && MyRigidbody.isKinematic)
         {
             UnityEngine.Object.Instantiate(DustEffect, MyTransform.position, Quaternion.Euler(Vector3.zero));
         }
@@ -313,7 +313,7 @@ public class NetworkBrick : MonoBehaviour
         }
         // AlreadyShattered keeps points and fragments from being produced twice if Die runs again
         // before the destroy takes effect.
-        if ((bool)ShatteredReplacement && !AlreadyShattered)
+        if (ShatteredReplacement && !AlreadyShattered)
         {
             AlreadyShattered = true;
             NetworkBattleSpawner spawner = GameObject.Find("1NetworkGodObject").GetComponent<NetworkBattleSpawner>();
@@ -352,7 +352,7 @@ public class NetworkBrick : MonoBehaviour
             }
         }
         // The networked object is destroyed even when there is no shattered replacement.
-        if ((bool)base.gameObject)
+        if (base.gameObject)
         {
             Network.Destroy(base.gameObject);
         }
@@ -373,11 +373,11 @@ public class NetworkBrick : MonoBehaviour
     {
         // Below two thirds of starting health the first crack shows, below one third the second;
         // e.g. start 90 gives 60 and 30.
-        if ((float)BrickHealth < (float)DefaultHealth / 1.5f && (bool)CrackedMaterial1)
+        if (BrickHealth < DefaultHealth / 1.5f && CrackedMaterial1)
         {
             base.renderer.material = CrackedMaterial1;
         }
-        if ((float)BrickHealth < (float)DefaultHealth / 3f && (bool)CrackedMaterial2)
+        if (BrickHealth < DefaultHealth / 3f && CrackedMaterial2)
         {
             base.renderer.material = CrackedMaterial2;
         }
@@ -396,19 +396,19 @@ public class NetworkBrick : MonoBehaviour
         }
         MyTransform = base.transform;
         // Only the downward ray requires the hit object to have a rigidbody.
-        if (Physics.Raycast(MyTransform.position, Vector3.down, out var hitInfo, vdistance) && (bool)hitInfo.collider.rigidbody && hitInfo.collider.gameObject != base.gameObject && (bool)hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
+        if (Physics.Raycast(MyTransform.position, Vector3.down, out var hitInfo, vdistance) && hitInfo.collider.rigidbody && hitInfo.collider.gameObject != base.gameObject && hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
         {
             BelowFriend = hitInfo.collider.gameObject;
         }
-        if (Physics.Raycast(MyTransform.position, Vector3.right, out hitInfo, hdistance) && hitInfo.collider.gameObject != base.gameObject && (bool)hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
+        if (Physics.Raycast(MyTransform.position, Vector3.right, out hitInfo, hdistance) && hitInfo.collider.gameObject != base.gameObject && hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
         {
             RightFriend = hitInfo.collider.gameObject;
         }
-        if (Physics.Raycast(MyTransform.position, -Vector3.right, out hitInfo, hdistance) && hitInfo.collider.gameObject != base.gameObject && (bool)hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
+        if (Physics.Raycast(MyTransform.position, -Vector3.right, out hitInfo, hdistance) && hitInfo.collider.gameObject != base.gameObject && hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
         {
             LeftFriend = hitInfo.collider.gameObject;
         }
-        if (Physics.Raycast(MyTransform.position, Vector3.up, out hitInfo, vdistance) && hitInfo.collider.gameObject != base.gameObject && (bool)hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
+        if (Physics.Raycast(MyTransform.position, Vector3.up, out hitInfo, vdistance) && hitInfo.collider.gameObject != base.gameObject && hitInfo.collider.gameObject.GetComponent<NetworkBrick>())
         {
             AboveFriend = hitInfo.collider.gameObject;
         }
@@ -450,7 +450,7 @@ public class NetworkBrick : MonoBehaviour
         // Support is rebuilt every check: side and top neighbours count 1 times their connection
         // strength, the one below counts 3 times, and only neighbours still kinematic count.
         SurroundedSides = 0f;
-        if ((bool)AboveFriend)
+        if (AboveFriend)
         {
             if (AboveFriend.rigidbody.isKinematic)
             {
@@ -461,7 +461,7 @@ public class NetworkBrick : MonoBehaviour
                 AboveFriend = null;
             }
         }
-        if ((bool)LeftFriend)
+        if (LeftFriend)
         {
             if (LeftFriend.rigidbody.isKinematic)
             {
@@ -472,7 +472,7 @@ public class NetworkBrick : MonoBehaviour
                 LeftFriend = null;
             }
         }
-        if ((bool)RightFriend)
+        if (RightFriend)
         {
             if (RightFriend.rigidbody.isKinematic)
             {
@@ -483,7 +483,7 @@ public class NetworkBrick : MonoBehaviour
                 RightFriend = null;
             }
         }
-        if ((bool)BelowFriend)
+        if (BelowFriend)
         {
             if (BelowFriend.rigidbody.isKinematic)
             {
@@ -561,7 +561,7 @@ public class NetworkBrick : MonoBehaviour
         if (MyName.Contains("Stone"))
         {
             DamageToApply = 1;
-            times = (int)((float)times / 2f);
+            times = (int)(times / 2f);
         }
         ImpactSounds myImpactSounds = GetComponent<ImpactSounds>();
         myImpactSounds.MakeCustomNoise(FireHitSound, 1f);

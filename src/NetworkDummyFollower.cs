@@ -11,7 +11,7 @@ public class NetworkDummyFollower : MonoBehaviour
 
     private void LateUpdate()
     {
-        if ((bool)ObjectToFollow)
+        if (ObjectToFollow)
         {
             // Moving a quarter of the remaining gap per frame smooths the motion, so the follower
             // always lags slightly.
