@@ -172,7 +172,7 @@ public class BattleEndStats : MonoBehaviour {
 		// Integer division: 50 points per experience point, so 149 gives 2. Season 3 adds one
 		// more.
 		int ProgressEarned = (ProfileData.DestructionDuringBattle / 50);
-		if(ProfileData.CurrentSeason == 3)
+		if(ProfileData.CurrentSeason == (int)ProfileData.Season.Fall)
 		{ ProgressEarned+=1; }
 		ProgressText.text = "Experience: "+ProgressEarned;
 		// Nothing here enables the finish button; EnableFinishButton has to be called from

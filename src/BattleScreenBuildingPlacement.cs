@@ -140,7 +140,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 		if(ProfileData.NextCombatSize == "Small")
 		{
 			int clock = 75;
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
@@ -165,7 +165,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 		if(ProfileData.NextCombatSize == "Medium")
 		{
 			int clock = 100;
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
@@ -185,7 +185,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 		if(ProfileData.NextCombatSize == "Large")
 		{
 			int clock = 125;
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
@@ -210,7 +210,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
 			
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().AddTime(clock);
 			// The wrap-up panel is hidden during boss fights, and no fortress is built.
@@ -226,7 +226,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
 			
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().AddTime(clock);
 			GameObject.Find("Panel_BattleWrapUp").SetActive(false);
@@ -242,7 +242,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
 			
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().AddTime(clock);
 			GameObject.Find("Panel_BattleWrapUp").SetActive(false);
@@ -258,7 +258,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
 			
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().AddTime(clock);
 			GameObject.Find("Panel_BattleWrapUp").SetActive(false);
@@ -274,7 +274,7 @@ public class BattleScreenBuildingPlacement : MonoBehaviour {
 			ClockNumbers.GetComponent<BattleTimer>().TotalTime = clock;
 			ClockNumbers.GetComponent<BattleTimer>().CurrentTime = clock;
 			
-			if(ProfileData.CurrentSeason == 2)
+			if(ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{ clock += (clock/4); }
 			ClockNumbers.GetComponent<BattleTimer>().AddTime(clock);
 			GameObject.Find("Panel_BattleWrapUp").SetActive(false);

@@ -605,12 +605,12 @@ public class Beast_Behavior : MonoBehaviour {
 				string[] Suffixes = {"fist", "punch", "thrower", "belch", "tosser", "tearer", "fang", "tooth", "vortex", "slicer", "crusher", "biter", "spitter", "burner", "chunk"};
 				string[] Epithets = {" the Foul", " the Maniac", " the Monster", " the Greedy", " the Flatulent", " the Strong", " the Swift", " the Sneaky", " the Stupid", " the Rotund", " the Loud", " the Terror", " the Dream Eater", " the Kneecapper", " the Musty"};
 				
-				string NewName = Syllables[Random.Range(0, 15)];
-				NewName += Suffixes[Random.Range(0, 15)];
+				string NewName = Syllables[Random.Range(0, Syllables.Length)];
+				NewName += Suffixes[Random.Range(0, Suffixes.Length)];
 				
 				if(Random.Range(0, 100) > 50)
 				{
-					NewName += Epithets[Random.Range(0, 15)];
+					NewName += Epithets[Random.Range(0, Epithets.Length)];
 				}
 				
 				return NewName;

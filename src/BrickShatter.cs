@@ -108,7 +108,7 @@ public class BrickShatter : MonoBehaviour {
 	
 	public void FormIce(){
 		// Ice forms only in season 4, at most five crystals, each adding 5 to both crit values.
-		if(ProfileData.CurrentSeason==4 && IceCrystals<5){
+		if(ProfileData.CurrentSeason==(int)ProfileData.Season.Winter && IceCrystals<5){
 			IceCrystals++;
 			OriginalCritChance+=5;
 			CritChance+=5;

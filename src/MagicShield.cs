@@ -50,7 +50,7 @@ public class MagicShield : MonoBehaviour
 		
 		// The bars are hidden only at full shield. The activeSelf checks avoid calling SetActive
 		// every frame.
-		if(this.ShieldLevel >= 100)
+		if(this.ShieldLevel >= this.ShieldMax)
 		{
 			if(this.BGBar.activeSelf == true && this.FGBar.activeSelf == true )
 			{
@@ -70,7 +70,7 @@ public class MagicShield : MonoBehaviour
 	{
 		if(this.ShieldUp == false)
 		{
-			if(this.ShieldLevel < 100)
+			if(this.ShieldLevel < this.ShieldMax)
 			{
 				this.ShieldLevel ++;
 				// The bar width is 1.5 times the level, so a full shield of 100 is 150 wide.

@@ -19,19 +19,19 @@ public class SeasonalSprite : MonoBehaviour {
 	{
 		if (GameObject.Find("ProfileData"))
 		{
-			if (ProfileData.CurrentSeason == 1)
+			if (ProfileData.CurrentSeason == (int)ProfileData.Season.Spring)
 			{
 				(GetComponent("SpriteRenderer") as SpriteRenderer).sprite = SpringSprite;
 			}
-			else if (ProfileData.CurrentSeason == 2)
+			else if (ProfileData.CurrentSeason == (int)ProfileData.Season.Summer)
 			{
 				(GetComponent("SpriteRenderer") as SpriteRenderer).sprite = SummerSprite;
 			}
-			else if (ProfileData.CurrentSeason == 3)
+			else if (ProfileData.CurrentSeason == (int)ProfileData.Season.Fall)
 			{
 				(GetComponent("SpriteRenderer") as SpriteRenderer).sprite = AutumnSprite;
 			}
-			else if (ProfileData.CurrentSeason == 4)
+			else if (ProfileData.CurrentSeason == (int)ProfileData.Season.Winter)
 			{
 				(GetComponent("SpriteRenderer") as SpriteRenderer).sprite = WinterSprite;
 			}

@@ -13,11 +13,11 @@ public class WeatherEffects : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		if(ProfileData.CurrentSeason != 1)
+		if(ProfileData.CurrentSeason != (int)ProfileData.Season.Spring)
 		{
 			Destroy (GameObject.Find ("Weather_Rain"));
 		}
-		if(ProfileData.CurrentSeason != 4)
+		if(ProfileData.CurrentSeason != (int)ProfileData.Season.Winter)
 		{
 			Destroy (GameObject.Find ("Weather_Snow"));
 		}
@@ -26,7 +26,7 @@ public class WeatherEffects : MonoBehaviour {
 		{
 			// Random.Range over 0 to 2 exceeds 1.5 a quarter of the time, so rain shows on about
 			// 75% of season-1 loads.
-			if(ProfileData.CurrentSeason != 1 || Random.Range (0.0f, 2.0f) > 1.5f)
+			if(ProfileData.CurrentSeason != (int)ProfileData.Season.Spring || Random.Range (0.0f, 2.0f) > 1.5f)
 			{
 				audio.Stop();
 				Destroy (gameObject);
@@ -34,14 +34,14 @@ public class WeatherEffects : MonoBehaviour {
 		}
 		if(Snow)
 		{
-			if(ProfileData.CurrentSeason != 4 || Random.Range (0.0f, 2.0f) > 1.5f)
+			if(ProfileData.CurrentSeason != (int)ProfileData.Season.Winter || Random.Range (0.0f, 2.0f) > 1.5f)
 			{
 				Destroy (gameObject);
 			}
 		}
 		if(Leaves)
 		{
-			if(ProfileData.CurrentSeason != 3 || Random.Range (0.0f, 2.0f) > 1.5f)
+			if(ProfileData.CurrentSeason != (int)ProfileData.Season.Fall || Random.Range (0.0f, 2.0f) > 1.5f)
 			{
 				Destroy (gameObject);
 			}
