@@ -21,7 +21,7 @@ public class Boulder_Behavior : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if ((transform.parent))
+		if (transform.parent)
 		{
 			// While parented, the boulder stays pinned to its parent's origin.
 			transform.localPosition = new Vector3 (0,0,0);	

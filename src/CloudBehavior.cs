@@ -16,7 +16,7 @@ public class CloudBehavior : MonoBehaviour {
 		{
 			// Mirrors the cloud's x across the camera's x, e.g. camera at 10 and cloud at 25 moves
 			// the cloud to -5.
-			float NegativeX = transform.position.x + -GameObject.Find ("Main Camera").transform.position.x * 2;
+			float NegativeX = transform.position.x - GameObject.Find ("Main Camera").transform.position.x * 2;
 			
 			transform.position = new Vector3(-NegativeX, transform.position.y, transform.position.z);
 		}

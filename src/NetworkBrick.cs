@@ -390,7 +390,7 @@ public class NetworkBrick : MonoBehaviour
 
     private void CheckForFriends()
     {
-        if (!base.networkView.isMine || !base.networkView.isMine)
+        if (!base.networkView.isMine)
         {
             return;
         }
@@ -442,7 +442,7 @@ public class NetworkBrick : MonoBehaviour
 
     private void CheckForFloating()
     {
-        if (!base.networkView.isMine || !base.networkView.isMine)
+        if (!base.networkView.isMine)
         {
             return;
         }
