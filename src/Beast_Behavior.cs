@@ -293,7 +293,8 @@ public class Beast_Behavior : MonoBehaviour {
 	void Roar()
 	{
 		// Clears all action flags and pending steps so a roar interrupts whatever the beast was
-		// doing.
+		// doing, and closes the fetch window until the next FindRock.
+		Vulnerable = false;
 		GetComponent<Animator>().SetBool("Rummage", false);
 		GetComponent<Animator>().SetBool("BendOver", false);
 		GetComponent<Animator>().SetBool("Throw", false);
@@ -414,8 +415,6 @@ public class Beast_Behavior : MonoBehaviour {
 		CancelInvoke("ThrowRock");
 		CancelInvoke("FindRock");
 		CancelInvoke("Roar");
-		// ThrowRock is cancelled, so the fetch window closes here.
-		Vulnerable = false;
 		Invoke("Think", 1.5f);
 
 		if(Health > 0)

@@ -211,11 +211,18 @@ public class BeastTests : GameTest
 		Hit(ball, beast, 3);
 		Assert.True(anim.GetBool("Hurt"));
 		beast.SendMessage("HurtEffect");
+		Host.Step();
+		Hit(ball, beast, 3);
+		Assert.True(anim.GetBool("Hurt"));
 		Host.Run(2.2f);
 		Assert.Equal(0, Heard(hurl));
 		Assert.Equal(1, Heard(rummage));
 		Host.Run(0.4f);
 		Assert.Equal(2, Heard(rummage));
+		beast.SendMessage("Roar");
+		Host.Step();
+		Hit(ball, beast, 3);
+		Assert.False(anim.GetBool("Hurt"));
 	}
 
 	[Fact]
